@@ -71,6 +71,9 @@ namespace WELLARIO
             this.dgvShowContent.RowHeadersVisible = false;
             this.dgvShowContent.Size = new System.Drawing.Size(497, 266);
             this.dgvShowContent.TabIndex = 23;
+            this.dgvShowContent.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvShowContent_CellPainting);
+            this.dgvShowContent.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvShowContent_DataError);
+            this.dgvShowContent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvShowContent_KeyDown);
             // 
             // frmFullScreen
             // 

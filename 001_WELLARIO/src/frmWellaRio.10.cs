@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using WELLARIO.Properties;
 using System.Threading.Tasks;
 using SMARTBILLAMR;
 
@@ -210,8 +209,12 @@ namespace WELLARIO
         #endregion
 
         #region Program & Close
+        bool _ClosingStarted = false;
         private void frmWellaRio_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Mono raises FormClosing again from inside Application.Exit, so the rest runs once.
+            if (_ClosingStarted) return;
+            _ClosingStarted = true;
             try
             {
                 // Resources are saved before Application.Exit, so an exception while saving shows
@@ -359,6 +362,11 @@ namespace WELLARIO
              await ReadSingleCommand(_iindex);
         }
 
+
+        private async Task ReadCommand()
+        {
+            throw new NotImplementedException("ReadCommand: reading the checked meters is not written yet.");
+        }
 
         private async Task ReadSingleCommand(int _Rindex)
         {

@@ -6,8 +6,6 @@ using DevComponents.DotNetBar.Controls;
 using System.IO.Ports;
 using System.Xml.XPath;
 using System.Net.Sockets;
-using AutoUpdaterDotNET;
-using TKNLicense;
 using System.Security.Cryptography;
 
 namespace WELLARIO

@@ -3,14 +3,11 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using System.IO.Ports;
-using Excel = Microsoft.Office.Interop.Excel;
-using Microsoft.Office.Interop.Excel;
 using DevComponents.DotNetBar;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Security.Permissions;
 using System.Net.Sockets;
-using PRIVIRELLicense;
 namespace WELLARIO
 {
     public partial class frmWellaRio : Form

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using System.IO;
 using System.Net.Sockets;
-using TKNLicense;
-using AutoUpdaterDotNET;
 using System.Collections;
 
 namespace WELLARIO

@@ -8,8 +8,6 @@ using System.IO.Ports;
 using System.Net.Sockets;
 using System.Linq;
 using DevComponents.DotNetBar;
-using TKNLicense;
-using AutoUpdaterDotNET;
 
 namespace WELLARIO
 {
@@ -387,6 +385,11 @@ namespace WELLARIO
             }
 
             return extValue;
+        }
+
+        private void ParseMBUSData(string _rxbuff)
+        {
+            throw new NotImplementedException("ParseMBUSData: the M-Bus reply decoder is not written yet.");
         }
 
         /// <summary>

@@ -107,6 +107,15 @@ namespace WELLARIO
         {
 
         }
+        private enum DGVHeaderImageAlignments : int
+        {
+            Default,
+            FillCell,
+            SingleCenteRed,
+            SingleLeft,
+            SingleRight,
+            Tile
+        }
         /// <summary>
         /// Paints a whole column header cell itself: background in the header back colour, optional
         /// image, then the header text, and marks the event handled so the grid does not paint over

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using TKNLicense;
 
 namespace WELLARIO
 {
@@ -627,6 +626,19 @@ namespace WELLARIO
             else
             {
                 btn3.Enabled = false; btn4.Enabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Counts the rows whose selection cell (column 0) is checked into _checkCount.
+        /// </summary>
+        private void FindCheckCount()
+        {
+            _checkCount = 0;
+            foreach (DataGridViewRow row in dgvSlaveList.Rows)
+            {
+                if (row.Cells[0].Value != null && row.Cells[0].Value.ToString() == "True")
+                    _checkCount++;
             }
         }
     }

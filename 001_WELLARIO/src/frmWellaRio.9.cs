@@ -5,63 +5,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using AutoUpdaterDotNET;
 using System.IO.Ports;
 
 namespace WELLARIO
 {
     public partial class frmWellaRio : Form
     {
-        RadioButton radioButton1;
-        SerialPort ReadPort;
-
-        DevComponents.DotNetBar.Controls.TextBoxX txtWaitDelay;
-        DevComponents.DotNetBar.Controls.TextBoxX txtWaitDelay1;
-
-        DevComponents.DotNetBar.Controls.ProgressBarX pbX2;
-
-        SaveFileDialog SFDExportCSVFile;
-
-        internal ComboBox cmbRetry;
-        CheckBox chkAppenddata;
-
-        DevComponents.DotNetBar.ButtonX btnFS1;
-        DevComponents.DotNetBar.ButtonX btnClear1;
-        DevComponents.DotNetBar.ButtonX btnExport1;
-        RichTextBox txtLog;
-
-        DevComponents.DotNetBar.Controls.DataGridViewX dgvSlaveList;
-        DevComponents.DotNetBar.Controls.DataGridViewX dgvSlaveList1;
-
-        System.Net.Sockets.TcpClient MBUSTcpClient;
-
-        String rxBuff;
-        String _LogText;
-        int _WaitDelay;
-        int _WaitDelay1;
-        byte _PortError;
-        String tempstring="";
-        String _priAddr;
-        String _secAddr;
-        String _man;
-        String _ver;
-        String _medium;
-        String _mediumforWrite;
-        String _noofparam;
-        String _ErrorCode;
-        int storageNo;
-        int Tariff;
-        int DeviceUnit;
-        int _checkCount;
-
-        string strFileContent;
-        string strGridViewColumn; 
-        string strGridViewRow;
-        string strFileColumn;
-
-        bool _SecIDFinalLoop;
-        byte _retvalue;
-
         
         /// <summary>
         /// Starts a primary address write for every checked row. It requires at least one row and

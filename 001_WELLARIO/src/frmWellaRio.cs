@@ -286,7 +286,6 @@ namespace WELLARIO
         bool _chkCondi = false;
         bool _SecIDFinalLoop = false;
         byte _retvalue = 0;
-        byte _newEnter = 0;
         bool DemoVersion = true;
         /// <summary>
         /// The licence object is built when the form is created, from the product name, version and
@@ -564,6 +563,14 @@ namespace WELLARIO
             dgvSlaveList1.Columns[0].Width = 100;
             dgvSlaveList1.ClearSelection();
 
+        }
+
+        /// <summary>
+        /// No DLMS flag IDs ship with the program, so the list stays empty.
+        /// </summary>
+        private void LoadDLMSFlagID()
+        {
+            lstDLMSFlagID.Clear();
         }
 
         private void show_chkBox()

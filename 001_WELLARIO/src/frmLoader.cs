@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace WELLARIO
+{
+    public class frmLoader : Form
+    {
+    }
+}
