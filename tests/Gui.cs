@@ -69,4 +69,58 @@ namespace MBusReader.Tests
             return done();
         }
     }
+
+    /// <summary>
+    /// Answers the modal windows the program opens while it is open: message boxes (their text is
+    /// kept in Messages; the button pressed is Answer's choice, else OK, else No), file dialogs
+    /// (their own button, so the dialog's FileName is taken) and the program's own dialogs (shown
+    /// to Inspect, then closed). A WinForms timer does it, so it runs inside their modal loops.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
+        readonly HashSet<Form> handled = new HashSet<Form>();
+        readonly Form owner;
+        public readonly List<string> Messages = new List<string>();
+        public Func<string, string> Answer = text => null;
+        public Action<Form> Inspect = form => { };
+
+        public Dialogs(Form owner)
+        {
+            this.owner = owner;
+            timer.Tick += Tick;
+            timer.Start();
+        }
+
+        void Tick(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (form == owner || !form.Visible || handled.Contains(form)) continue;
+                handled.Add(form);
+                Type type = form.GetType();
+                if (type.Name == "MessageBoxForm")
+                {
+                    string text = (string)type.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    Messages.Add(text);
+                    var buttons = form.Controls.OfType<Button>().ToList();
+                    string choice = Answer(text);
+                    Button press = buttons.FirstOrDefault(b => b.Text == choice) ?? buttons.FirstOrDefault(b => b.Text == "OK") ?? buttons.First(b => b.Text == "No");
+                    press.PerformClick();
+                }
+                else if (type.Name == "DialogForm")
+                    ((Button)form.AcceptButton).PerformClick();
+                else
+                {
+                    Inspect(form);
+                    form.Close();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
 }

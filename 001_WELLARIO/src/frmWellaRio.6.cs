@@ -7,6 +7,7 @@ using System.Threading;
 using System.IO.Ports;
 using System.Net.Sockets;
 using System.Linq;
+using System.Collections;
 using DevComponents.DotNetBar;
 
 namespace WELLARIO
@@ -387,9 +388,234 @@ namespace WELLARIO
             return extValue;
         }
 
+        /// <summary>
+        /// Decodes an M-Bus reply given as hex text, with or without spaces between the bytes. The
+        /// long frame starts at the first "68 L L 68"; bytes before it (an E5) or after it (the
+        /// rest of a receive buffer) are ignored. For CI 72 the fixed header fills _priAddr,
+        /// _secAddr, _man, _ver, _medium and _ErrorCode, and every data record is appended to
+        /// tempstring as "Value v^Unit u^Description d^Type t^Module m^St-No s^Tariff t^", in the
+        /// column order of the readings grid. _LenNotMatched is 0 only for a whole, consistent frame
+        /// (both L equal, checksum right, 16 at the end). _ErrorOccured is set when a record cannot
+        /// be decoded; the records after it are skipped.
+        /// </summary>
         private void ParseMBUSData(string _rxbuff)
         {
-            throw new NotImplementedException("ParseMBUSData: the M-Bus reply decoder is not written yet.");
+            _priAddr = ""; _secAddr = ""; _man = ""; _ver = ""; _medium = ""; _ErrorCode = "";
+            tempstring = "";
+            _LenNotMatched = 1;
+            _ErrorOccured = false;
+            storageNo = 0; Tariff = 0; DeviceUnit = 0; _MFExponent = 1;
+            VIFE1.Clear();
+            ArrayList[] _DIFEs = { DIFE1, DIFE2, DIFE3, DIFE4, DIFE5, DIFE6, DIFE7, DIFE8, DIFE9, DIFE10 };
+            foreach (ArrayList _list in _DIFEs) _list.Clear();
+
+            string _hex = string.Concat((_rxbuff ?? "").Where(c => !char.IsWhiteSpace(c))).ToUpper();
+            if (_hex.Length % 2 != 0 || !_hex.All(Uri.IsHexDigit))
+                return;
+            byte[] _bytes = HexStringToByteArray(_hex);
+
+            int _start = -1;
+            for (int i = 0; i + 3 < _bytes.Length; i++)
+                if (_bytes[i] == 0x68 && _bytes[i + 3] == 0x68) { _start = i; break; }
+            // "68 L L 68" plus C, A and CI are the least that makes a frame.
+            if (_start < 0 || _start + 6 >= _bytes.Length)
+                return;
+
+            int _len = _bytes[_start + 1];
+            // The checksum sits at 4 + L and the stop byte 16 right after it.
+            int _end = _start + 4 + _len;
+            if (_bytes[_start + 1] == _bytes[_start + 2] && _end + 1 < _bytes.Length && _bytes[_end + 1] == 0x16)
+            {
+                int _sum = 0;
+                for (int i = _start + 4; i < _end; i++) _sum += _bytes[i];
+                if ((_sum & 0xFF) == _bytes[_end]) _LenNotMatched = 0;
+            }
+            _end = Math.Min(_end, _bytes.Length);
+
+            _priAddr = _bytes[_start + 5].ToString();
+            // Only the variable data response (CI 72) carries the fixed header and data records.
+            if (_bytes[_start + 6] != 0x72 || _start + 18 >= _end)
+                return;
+
+            _secAddr = HextoBCD(_hex.Substring((_start + 7) * 2, 8));
+            _man = decodeManufacturerId(_bytes, _start + 11);
+            _ver = _bytes[_start + 13].ToString("X2");
+            _medium = _bytes[_start + 14].ToString("X2") + "/" + MediumTable(_bytes[_start + 14].ToString("X2"));
+            _ErrorCode = _bytes[_start + 16].ToString("X2");
+            DeveloperLog("Header: Pr.Addr " + _priAddr + ", ID " + _secAddr + ", Man " + _man + ", Ver " + _ver + ", Medium " + _medium + ", Status " + _ErrorCode);
+
+            int _pos = _start + 19;
+            while (_pos < _end)
+            {
+                int _recordStart = _pos;
+                string _record = ReadDataRecord(_bytes, ref _pos, _end, _DIFEs);
+                if (_record == null)
+                {
+                    // The end of the data (manufacturer data or an undecodable record).
+                    if (_ErrorOccured)
+                        DeveloperLog("Record skipped (not decoded) from byte " + (_recordStart - _start) + ": " + _hex.Substring(_recordStart * 2, (_end - _recordStart) * 2));
+                    break;
+                }
+                if (_record.Length == 0) continue;
+                tempstring += _record;
+                DeveloperLog("Record: " + _record);
+            }
+        }
+
+        /// <summary>
+        /// Reads the data record at _pos and moves _pos past it. Returns the record text, "" for a
+        /// filler byte, or null when the records end: at manufacturer data (DIF 0F/1F), or when
+        /// the record cannot be decoded, which also sets _ErrorOccured.
+        /// </summary>
+        private string ReadDataRecord(byte[] _bytes, ref int _pos, int _end, ArrayList[] _DIFEs)
+        {
+            string _dif = HextoBinary(_bytes[_pos].ToString("X2"), 8);
+            if (_bytes[_pos] == 0x2F) { _pos++; return ""; }
+            if (_bytes[_pos] == 0x0F || _bytes[_pos] == 0x1F) return null;
+
+            string _type = CalulateFunctionField(_dif.Substring(2, 2));
+            string[] _dataField = CalulateDataField(_dif.Substring(4)).Split('/');
+            storageNo = _dif[1] == '1' ? 1 : 0;
+            Tariff = 0;
+            DeviceUnit = 0;
+
+            // DIFEs: storage number bits 0-3, tariff bits 4-5, device unit (module) bit 6.
+            string _next = FindVIForDIFE(_dif.Substring(0, 1));
+            int _difeNo = 0;
+            while (_next == "DIFE")
+            {
+                _pos++;
+                if (_pos >= _end || _difeNo >= 10) return RecordError();
+                string _dife = HextoBinary(_bytes[_pos].ToString("X2"), 8);
+                _DIFEs[_difeNo].Add(_dife);
+                storageNo += (_bytes[_pos] & 0x0F) << (1 + 4 * _difeNo);
+                Tariff += ((_bytes[_pos] >> 4) & 0x03) << (2 * _difeNo);
+                DeviceUnit += ((_bytes[_pos] >> 6) & 0x01) << _difeNo;
+                _next = FindVIForDIFE(ReadDIFETable(_dife, _difeNo));
+                _difeNo++;
+            }
+
+            _pos++;
+            if (_pos >= _end) return RecordError();
+            string _vif = HextoBinary(_bytes[_pos].ToString("X2"), 8);
+            string _description;
+            string _unit;
+            string _more;
+            _MFExponent = 1;
+            if (_bytes[_pos] == 0xFD || _bytes[_pos] == 0xFB)
+            {
+                // The first VIFE names the quantity from the FD or FB extension table.
+                _pos++;
+                if (_pos >= _end) return RecordError();
+                int _count = VIFE1.Count;
+                _more = ReadVIFETable(HextoBinary(_bytes[_pos].ToString("X2"), 8), 0, _vif);
+                _description = (string)VIFE1[_count];
+                _unit = "-";
+            }
+            else
+            {
+                string _vifUnit = ReadVIFTable(_vif.Substring(1)).Trim();
+                if (_vifUnit == "") return RecordError();
+                int _space = _vifUnit.IndexOf(' ');
+                _description = _space < 0 ? _vifUnit : _vifUnit.Substring(0, _space);
+                _unit = _space < 0 ? "-" : _vifUnit.Substring(_space + 1).Trim();
+                _more = _vif.Substring(0, 1);
+            }
+            // Further VIFEs come from the combinable extension table and are added to the name.
+            for (int _vifeNo = 1; _more == "1"; _vifeNo++)
+            {
+                _pos++;
+                if (_pos >= _end || _vifeNo > 10) return RecordError();
+                int _count = VIFE1.Count;
+                _more = ReadVIFETable(HextoBinary(_bytes[_pos].ToString("X2"), 8), _vifeNo, "");
+                _description += "_" + (string)VIFE1[_count];
+            }
+
+            _pos++;
+            string _value;
+            int _digits = Convert.ToInt32(_dataField[0]);
+            string _coding = _dataField[1];
+            if (_coding == "Variable Lenght")
+            {
+                // Only text (LVAR 00 to BF: that many characters, last one first) is decoded.
+                if (_pos >= _end || _bytes[_pos] > 0xBF) return RecordError();
+                _digits = 2 * _bytes[_pos];
+                _pos++;
+            }
+            if (_coding == "Special Function" || _pos + _digits / 2 > _end) return RecordError();
+            byte[] _data = new byte[_digits / 2];
+            Array.Copy(_bytes, _pos, _data, 0, _data.Length);
+            _pos += _data.Length;
+
+            if (_digits == 0)
+                _value = "-";
+            else if (_coding == "Variable Lenght")
+                _value = new string(Encoding.ASCII.GetString(_data).Reverse().ToArray());
+            else if (_vif.Substring(1) == "1101100" && _coding == "Integer" && _data.Length == 2)
+                // Date, type G: day, month and year in 16 bits.
+                _value = string.Format("{0:00}-{1:00}-{2:0000}", _data[0] & 0x1F, _data[1] & 0x0F, 2000 + (((_data[0] & 0xE0) >> 5) | ((_data[1] & 0xF0) >> 1)));
+            else if (_vif.Substring(1) == "1101101" && _coding == "Integer" && _data.Length == 4)
+                // Date and time, type F: minute, hour, day, month and year in 32 bits.
+                _value = string.Format("{0:00}-{1:00}-{2:0000}_{3:00}:{4:00}", _data[2] & 0x1F, _data[3] & 0x0F,
+                    2000 + (((_data[2] & 0xE0) >> 5) | ((_data[3] & 0xF0) >> 1)), _data[1] & 0x1F, _data[0] & 0x3F);
+            else if (_coding == "BCD")
+            {
+                string _bcd = HextoBCD(BitConverter.ToString(_data).Replace("-", ""));
+                // An F in the highest digit marks a negative value.
+                bool _negative = _bcd[0] == 'F';
+                if (_negative) _bcd = _bcd.Substring(1);
+                if (!_bcd.All(char.IsDigit)) return RecordError();
+                decimal _number = decimal.Parse(_bcd, System.Globalization.CultureInfo.InvariantCulture) * _MFExponent;
+                _value = FormatNumber(_negative ? -_number : _number);
+            }
+            else if (_coding == "Real")
+            {
+                float _real = BitConverter.ToSingle(_data, 0);
+                if (float.IsNaN(_real) || float.IsInfinity(_real)) return RecordError();
+                _value = FormatNumber((decimal)_real * _MFExponent);
+            }
+            else
+            {
+                // Signed integer, lowest byte first.
+                long _number = 0;
+                for (int i = _data.Length - 1; i >= 0; i--) _number = (_number << 8) | _data[i];
+                if (_data.Length < 8 && (_data[_data.Length - 1] & 0x80) != 0) _number -= 1L << (8 * _data.Length);
+                _value = FormatNumber(_number * _MFExponent);
+            }
+
+            return "Value " + Token(_value) + "^Unit " + Token(_unit) + "^Description " + Token(_description) + "^Type " + Token(_type) +
+                   "^Module " + DeviceUnit + "^St-No " + storageNo + "^Tariff " + Tariff + "^";
+        }
+
+        private string RecordError()
+        {
+            _ErrorOccured = true;
+            return null;
+        }
+
+        /// <summary>
+        /// The grid keeps the text after the first space and the files use , ^ and ~ as
+        /// separators, so none of them may stand in a field.
+        /// </summary>
+        private static string Token(string _text)
+        {
+            string _token = new string(_text.Select(c => c == ' ' || c == ',' || c == '^' || c == '~' ? '_' : c).ToArray());
+            return _token == "" ? "-" : _token;
+        }
+
+        private static string FormatNumber(decimal _number)
+        {
+            return _number.ToString("0.############################", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Writes a decoded or skipped record to the developer log when AppSettings.txt turns it
+        /// on.
+        /// </summary>
+        private void DeveloperLog(string _text)
+        {
+            if (_EnableDeveloperLog)
+                StringLogger(_text, "frmWellaRio", "ParseMBUSData", AppDomain.CurrentDomain.BaseDirectory + "\\DeveloperLog");
         }
 
         /// <summary>
