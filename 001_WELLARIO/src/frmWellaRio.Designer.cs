@@ -1324,7 +1324,7 @@ namespace WELLARIO
             this.txtLog.ContextMenuStrip = this.contextMenuStrip2;
             this.txtLog.Location = new System.Drawing.Point(6, 542);
             this.txtLog.Name = "txtLog";
-            this.txtLog.Size = new System.Drawing.Size(770, 78);
+            this.txtLog.Size = new System.Drawing.Size(760, 78);
             this.txtLog.TabIndex = 27;
             this.txtLog.Text = "";
             this.txtLog.TextChanged += new System.EventHandler(this.txtLog_TextChanged);
@@ -1335,7 +1335,7 @@ namespace WELLARIO
             this.chkAutoScroll.Checked = true;
             this.chkAutoScroll.CheckState = System.Windows.Forms.CheckState.Checked;
             this.chkAutoScroll.AutoSize = true;
-            this.chkAutoScroll.Location = new System.Drawing.Point(790, 546);
+            this.chkAutoScroll.Location = new System.Drawing.Point(796, 546);
             this.chkAutoScroll.Name = "chkAutoScroll";
             this.chkAutoScroll.TabIndex = 28;
             this.chkAutoScroll.Text = "Auto Scroll Monitor Log";
