@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Linq;
 using System.Drawing;
@@ -363,9 +364,136 @@ namespace WELLARIO
         }
 
 
+        /// <summary>
+        /// Reads every checked meter of the list in turn, the way ReadSingleCommand reads one: by
+        /// its primary address when that is above 0 (SND_NKE, then REQ_UD2), else by its secondary
+        /// ID (selection, then REQ_UD2 to FD). A meter that gives no E5 is tried again until the
+        /// retry count is reached and then gets an error row. While polling, the port stays open
+        /// and PollCompleted lets TimerPoll_Tick start the next cycle.
+        /// </summary>
         private async Task ReadCommand()
         {
-            throw new NotImplementedException("ReadCommand: reading the checked meters is not written yet.");
+            try
+            {
+                pbX2.Text = "";
+                pbX2.Visible = true;
+                pbX2.Refresh();
+                pbX2.Maximum = _checkCount;
+                pbX2.Value = 0;
+                _SecIDFinalLoop = false;
+
+                System.Net.Sockets.NetworkStream stm = null;
+                byte[] ReadData = new byte[255];
+                if (radioButton1.Checked == false)
+                {
+                    stm = MBUSTcpClient.GetStream();
+                    stm.ReadTimeout = _WaitDelay1;
+                }
+
+                int _lclCount = 0;
+                for (int i = 0; i <= dgvSlaveList.RowCount - 1; i++)
+                {
+                    if (dgvSlaveList.Rows[i].Cells[0].Value == null || dgvSlaveList.Rows[i].Cells[0].Value.ToString() != "True")
+                        continue;
+
+                    _lclCount++;
+                    pbX2.Text = "Reading " + _lclCount + " / " + _checkCount;
+                    pbX2.Value = _lclCount;
+                    string Location = Convert.ToString(dgvSlaveList.Rows[i].Cells[1].Value);
+                    long _prAddress = Convert.ToInt64(dgvSlaveList.Rows[i].Cells[2].Value.ToString());
+                    long _secID = Convert.ToInt64(dgvSlaveList.Rows[i].Cells[3].Value.ToString());
+                    if (_prAddress <= 0 && _secID <= 0)
+                        continue;
+
+                    string _hh = string.Format("{0:X2}", _prAddress);
+                    byte _retry = 0;
+                    while (true)
+                    {
+                        StopPolling();
+                        if (_retvalue == 1) return;
+
+                        if (_prAddress > 0)
+                        {
+                            _LogText = "Reading Primary Address Started.. " + _prAddress + Environment.NewLine;
+                            AppendText(txtLog, _LogText, Color.DarkGreen);
+                        }
+                        byte[] data = _prAddress > 0 ? SerialPrimaryAddressTelegram1(_hh, 1) : SerialTelegram1(dgvSlaveList.Rows[i].Cells[3].Value.ToString());
+                        if (radioButton1.Checked)
+                        {
+                            ReadPort.Write(data, 0, data.Length);
+                            await Task.Delay(_WaitDelay);
+                        }
+                        else
+                        {
+                            stm.Write(data, 0, data.Length);
+                            await Task.Delay(_WaitDelay);
+                            // The acknowledge is read within ReadTimeout. A read left running after
+                            // a silent meter would take the next meter's reply.
+                            try
+                            {
+                                if (stm.Read(ReadData, 0, 255) > 0 && ReadData[0] == 0xE5)
+                                    rxBuff = "E5";
+                            }
+                            catch (IOException)
+                            {
+                            }
+                        }
+                        _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
+                        AppendText(txtLog, _LogText, Color.DarkGreen);
+
+                        if (rxBuff.Trim() == "E5")
+                        {
+                            StopPolling();
+                            if (_retvalue == 1) return;
+
+                            data = _prAddress > 0 ? SerialPrimaryAddressTelegram1(_hh, 2) : SerialTelegram2();
+                            if (radioButton1.Checked)
+                            {
+                                ReadPort.Write(data, 0, data.Length);
+                                await Task.Delay(_WaitDelay1);
+                            }
+                            else
+                            {
+                                stm.Write(data, 0, data.Length);
+                                await Task.Delay(_WaitDelay1);
+                                stm.Read(ReadData, 0, 255);
+                                rxBuff = ByteArrayToHexString(ReadData);
+                            }
+
+                            ParseMBUSData(rxBuff);
+                            _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
+                            AppendText(txtLog, _LogText, Color.DarkGreen);
+
+                            tempstring = tempstring + "Value " + _ErrorCode + "^Description M-Bus/State^Unit - ^Type -^Module -^St-No -^Tariff -";
+                            string[] words = tempstring.Split('^');
+                            _noofparam = Convert.ToString(words.Length / 7);
+                            FillSlaveListGrid1(Location, _priAddr, _secAddr, _man, _ver, _medium, Convert.ToInt32(_noofparam), storageNo, Tariff, DeviceUnit, tempstring);
+                            break;
+                        }
+
+                        _LogText = "No answer from address " + (_prAddress > 0 ? _prAddress : _secID) + Environment.NewLine;
+                        AppendText(txtLog, _LogText, Color.Red);
+                        _retry++;
+                        if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                        {
+                            FillSlaveListGrid1Error(dgvSlaveList.Rows[i].Cells[2].Value.ToString(), dgvSlaveList.Rows[i].Cells[3].Value.ToString(), Convert.ToString(dgvSlaveList.Rows[i].Cells[5].Value));
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                pbX2.Visible = false;
+                // A poll keeps the port for its next cycle; a single read releases it.
+                if (PollClicked)
+                    PollCompleted = true;
+                else
+                    StopPortEndofLoop();
+            }
         }
 
         private async Task ReadSingleCommand(int _Rindex)
