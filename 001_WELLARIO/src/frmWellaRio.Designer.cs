@@ -629,7 +629,7 @@ namespace WELLARIO
             this.groupBox1.Controls.Add(this.chkAppenddata);
             this.groupBox1.Location = new System.Drawing.Point(390, 8);
             this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(300, 220);
+            this.groupBox1.Size = new System.Drawing.Size(310, 220);
             this.groupBox1.TabIndex = 14;
             this.groupBox1.Text = "Other Poll Settings";
             // 
@@ -643,9 +643,9 @@ namespace WELLARIO
             // 
             // txtWaitDelay
             // 
-            this.txtWaitDelay.Location = new System.Drawing.Point(190, 22);
+            this.txtWaitDelay.Location = new System.Drawing.Point(215, 22);
             this.txtWaitDelay.Name = "txtWaitDelay";
-            this.txtWaitDelay.Size = new System.Drawing.Size(90, 20);
+            this.txtWaitDelay.Size = new System.Drawing.Size(85, 20);
             this.txtWaitDelay.TabIndex = 1;
             this.txtWaitDelay.Leave += new System.EventHandler(this.txtWaitDelay_Leave);
             this.txtWaitDelay.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBoxX_KeyPress);
@@ -660,9 +660,9 @@ namespace WELLARIO
             // 
             // txtWaitDelay1
             // 
-            this.txtWaitDelay1.Location = new System.Drawing.Point(190, 52);
+            this.txtWaitDelay1.Location = new System.Drawing.Point(215, 52);
             this.txtWaitDelay1.Name = "txtWaitDelay1";
-            this.txtWaitDelay1.Size = new System.Drawing.Size(90, 20);
+            this.txtWaitDelay1.Size = new System.Drawing.Size(85, 20);
             this.txtWaitDelay1.TabIndex = 3;
             this.txtWaitDelay1.Leave += new System.EventHandler(this.txtWaitDelay1_Leave);
             this.txtWaitDelay1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBoxX_KeyPress);
@@ -681,9 +681,9 @@ namespace WELLARIO
             this.cmbRetry.FormattingEnabled = true;
             this.cmbRetry.Items.AddRange(new object[] {
             "1", "2", "3", "4", "5"});
-            this.cmbRetry.Location = new System.Drawing.Point(190, 82);
+            this.cmbRetry.Location = new System.Drawing.Point(215, 82);
             this.cmbRetry.Name = "cmbRetry";
-            this.cmbRetry.Size = new System.Drawing.Size(90, 21);
+            this.cmbRetry.Size = new System.Drawing.Size(85, 21);
             this.cmbRetry.TabIndex = 5;
             // 
             // label17
@@ -696,9 +696,9 @@ namespace WELLARIO
             // 
             // txtAppendSlaveCount
             // 
-            this.txtAppendSlaveCount.Location = new System.Drawing.Point(190, 112);
+            this.txtAppendSlaveCount.Location = new System.Drawing.Point(215, 112);
             this.txtAppendSlaveCount.Name = "txtAppendSlaveCount";
-            this.txtAppendSlaveCount.Size = new System.Drawing.Size(90, 20);
+            this.txtAppendSlaveCount.Size = new System.Drawing.Size(85, 20);
             this.txtAppendSlaveCount.TabIndex = 7;
             this.txtAppendSlaveCount.Leave += new System.EventHandler(this.txtAppendSlaveCount_Leave);
             this.txtAppendSlaveCount.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBoxX_KeyPress);
@@ -713,9 +713,9 @@ namespace WELLARIO
             // 
             // txtPollSec
             // 
-            this.txtPollSec.Location = new System.Drawing.Point(190, 142);
+            this.txtPollSec.Location = new System.Drawing.Point(215, 142);
             this.txtPollSec.Name = "txtPollSec";
-            this.txtPollSec.Size = new System.Drawing.Size(90, 20);
+            this.txtPollSec.Size = new System.Drawing.Size(85, 20);
             this.txtPollSec.TabIndex = 9;
             this.txtPollSec.TextChanged += new System.EventHandler(this.txtPollSec_TextChanged);
             this.txtPollSec.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBoxX_KeyPress);
@@ -734,7 +734,7 @@ namespace WELLARIO
             this.groupBox3.Controls.Add(this.btnSetLanguage);
             this.groupBox3.Location = new System.Drawing.Point(390, 236);
             this.groupBox3.Name = "groupBox3";
-            this.groupBox3.Size = new System.Drawing.Size(300, 220);
+            this.groupBox3.Size = new System.Drawing.Size(310, 220);
             this.groupBox3.TabIndex = 15;
             this.groupBox3.Text = "Language";
             // 
@@ -750,9 +750,9 @@ namespace WELLARIO
             // 
             // btnSetLanguage
             // 
-            this.btnSetLanguage.Location = new System.Drawing.Point(190, 22);
+            this.btnSetLanguage.Location = new System.Drawing.Point(188, 22);
             this.btnSetLanguage.Name = "btnSetLanguage";
-            this.btnSetLanguage.Size = new System.Drawing.Size(100, 26);
+            this.btnSetLanguage.Size = new System.Drawing.Size(112, 26);
             this.btnSetLanguage.TabIndex = 1;
             this.btnSetLanguage.Text = "Set Language";
             this.btnSetLanguage.Click += new System.EventHandler(this.btnSetLanguage_Click);
