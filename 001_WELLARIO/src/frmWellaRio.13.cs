@@ -67,11 +67,11 @@ namespace WELLARIO
             try
             {
                 // This handler follows the same order of checks, setup and send, but reads
-                // txtTelegram7.
-                if (txtTelegram7.Text == "")
+                // txtTelegram9.
+                if (txtTelegram9.Text == "")
                 {
                     MessageBox.Show("No Telegram to Send!..." + Environment.NewLine + "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    txtTelegram7.Focus();
+                    txtTelegram9.Focus();
                     return;
                 }
                 if (btn6.Enabled == true)
@@ -87,8 +87,8 @@ namespace WELLARIO
                 _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text.ToString());
                 _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text.ToString());
               
-                string RawInput = txtTelegram7.Text.ToString().Replace(" ", "");
-                txtTelegram7.Focus();
+                string RawInput = txtTelegram9.Text.ToString().Replace(" ", "");
+                txtTelegram9.Focus();
                 if (_PortError == 0)
                     SendRawTelegramBUS(@RawInput, 3);
             }
@@ -104,10 +104,10 @@ namespace WELLARIO
         {
             try
             {
-                if (txtTelegram8.Text == "")
+                if (txtTelegram10.Text == "")
                 {
                     MessageBox.Show("No Telegram to Send!..." + Environment.NewLine + "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    txtTelegram8.Focus();
+                    txtTelegram10.Focus();
                     return;
                 }
                 if (btn6.Enabled == true)
@@ -123,8 +123,8 @@ namespace WELLARIO
                 _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text.ToString());
                 _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text.ToString());
                
-                string RawInput = txtTelegram8.Text.ToString().Replace(" ", "");
-                txtTelegram8.Focus();
+                string RawInput = txtTelegram10.Text.ToString().Replace(" ", "");
+                txtTelegram10.Focus();
                 if (_PortError == 0)
                     SendRawTelegramBUS(@RawInput, 3);
             }

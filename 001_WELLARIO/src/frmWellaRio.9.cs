@@ -603,11 +603,10 @@ namespace WELLARIO
                 _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
                 _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
 
-                // Unless appending is ticked, both grids are reloaded before the read, so only the
-                // new reading is shown.
+                // Unless appending is ticked, the readings grid is reloaded before the read, so only
+                // the new reading is shown. The meter list stays, as its current row is read below.
                 if (chkAppenddata.Checked == false)
                 {
-                    LoadSlaveListGrid();
                     LoadSlaveListGrid1();
                 }
 
@@ -701,7 +700,7 @@ namespace WELLARIO
                         ParseMBUSData(rxBuff);
 
                         //Append Error code mannually...
-                        tempstring = tempstring + "Value " + _ErrorCode + "^Desc ription M-Bus/State^Unit - ^Type -^Module -^St-No -^Tariff -";
+                        tempstring = tempstring + "Value " + _ErrorCode + "^Description M-Bus/State^Unit - ^Type -^Module -^St-No -^Tariff -";
 
                         // Each record is made of seven '^'-separated fields, so the field count
                         // divided by seven gives the record count. For example, 21 fields give 3
