@@ -56,5 +56,23 @@ namespace MBusReader.Tests
                     new[] { list.Rows[1].Cells[3].Value, list.Rows[1].Cells[4].Value, list.Rows[1].Cells[7].Value });
             }
         }
+
+        [Fact]
+        public void SendIsRefusedForAnEmptyBoxOrWhileTheBusIsBusy()
+        {
+            using (var form = Gui.Start())
+            using (var dialogs = new Dialogs(form))
+            {
+                Gui.Get<TextBoxX>(form, "txtTelegram1").Text = "";
+                Gui.Click(form, "btnSend1_Click");
+                Assert.StartsWith("No Telegram to Send!...", dialogs.Messages.Last());
+
+                Gui.Get<TextBoxX>(form, "txtTelegram1").Text = "10 40 01 41 16";
+                Gui.Get<DevComponents.DotNetBar.ButtonX>(form, "btn6").Enabled = true;
+                Gui.Click(form, "btnSend1_Click");
+                Assert.StartsWith("Some Other Polling is going on !...", dialogs.Messages.Last());
+                Assert.Equal("", Gui.Get<RichTextBox>(form, "txtLog1").Text);
+            }
+        }
     }
 }

@@ -51,12 +51,10 @@ namespace WELLARIO
                     stm.ReadTimeout = _WaitDelay1;
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay);
-                    // The read is started without being awaited and the buffer is sampled after a
-                    // fixed delay, so a reply that arrives later than _WaitDelay1 is missed for
-                    // this step. ReadData is never cleared, so an earlier reply can still be in
-                    // it.
-                    Task.Run(() => stm.Read(ReadData, 0, 255));             
-                    await Task.Delay(_WaitDelay1);
+                    // The read is awaited: it ends with the reply or after the ReadTimeout of
+                    // _WaitDelay1, so no read is left running to take the next reply. ReadData is
+                    // never cleared, so an earlier reply can still be in it.
+                    await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     // Only the first byte is kept, as two hex characters; any other first byte
                     // becomes an empty string, so the log shows a blank buffer.
@@ -89,8 +87,7 @@ namespace WELLARIO
                 {
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay);
-                    Task.Run(() => stm.Read(ReadData, 0, 255));
-                    await Task.Delay(_WaitDelay1);
+                    await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     rxBuff = rxBuff.Substring(0, 2);
                     if (rxBuff != "E5")
@@ -132,10 +129,7 @@ namespace WELLARIO
                     {
                         stm.Write(data, 0, data.Length);
                         await Task.Delay(_WaitDelay);
-                        // The not-awaited read can still be running when the next telegram is
-                        // sent, and both reads share ReadData.
-                        Task.Run(() => stm.Read(ReadData, 0, 255));
-                        await Task.Delay(_WaitDelay1);
+                        await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                         rxBuff = ByteArrayToHexString(ReadData);
                         rxBuff = rxBuff.Substring(0, 2);
                         if (rxBuff != "E5")

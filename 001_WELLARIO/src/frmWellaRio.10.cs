@@ -581,11 +581,9 @@ namespace WELLARIO
                                         stm.Write(data, 0, data.Length);
                                         await Task.Delay(_WaitDelay);
 
-                                        // The read runs on a worker task that is not awaited. The
-                                        // buffer is checked after a fixed delay, so a reply
-                                        // arriving later is missed for this attempt.
-                                        Task<int> t = Task.Run(() => stm.Read(ReadData, 0, 255)); //read E5            
-                                        await Task.Delay(_WaitDelay);
+                                        // The read runs on a worker task and is awaited; it ends
+                                        // with the reply or after ReadTimeout.
+                                        await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255))); //read E5
 
                                         rxBuff = ByteArrayToHexString(ReadData);
                                         // Only the first byte is checked; the single-byte
@@ -694,11 +692,9 @@ namespace WELLARIO
                                     stm.Write(data, 0, data.Length);
                                     await Task.Delay(_WaitDelay);
                                    
-                                    Task<int> t = Task.Run(() => stm.Read(ReadData, 0, 255));
-                                    await Task.Delay(_WaitDelay1);
+                                    await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                                     rxBuff = ByteArrayToHexString(ReadData);
-                                    // Only the first byte is examined here too, after the longer
-                                    // _WaitDelay1 wait.
+                                    // Only the first byte is examined here too.
                                     rxBuff = rxBuff.Substring(0, 2);
                                     if (rxBuff != "E5")
                                         rxBuff = "";

@@ -66,11 +66,9 @@ namespace WELLARIO
                     stm.ReadTimeout = _WaitDelay;
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay);
-                    // The read is started without awaiting it. After _WaitDelay1 the buffer is
-                    // inspected whether or not the read has finished, so a slow reply can be
-                    // missed here and show up later in ReadData.
-                    Task.Run(() => stm.Read(ReadData, 0, 255));
-                    await Task.Delay(_WaitDelay1);
+                    // The read is awaited: it ends with the reply or after ReadTimeout, so no
+                    // read is left running to take a later reply.
+                    await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     // Only the first received byte, as two hex characters, is compared. A single
                     // E5 byte is the M-Bus acknowledgement; any longer or different reply counts
@@ -106,8 +104,7 @@ namespace WELLARIO
                 {
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay);
-                    Task.Run(() => stm.Read(ReadData, 0, 255));
-                    await Task.Delay(_WaitDelay1);
+                    await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     rxBuff = rxBuff.Substring(0, 2);
                     // On this second telegram both outcomes leave _intii at 0, so E5 only changes

@@ -183,12 +183,10 @@ namespace WELLARIO
                                             {
                                                 stm.Write(data, 0, data.Length);
                                                 await Task.Delay(_WaitDelay);
-                                                // This read is started without being awaited. It
-                                                // lands in ReadData during the delay that follows,
-                                                // and the buffer is converted to hex after that
-                                                // delay.
-                                                Task.Run(() => stm.Read(ReadData, 0, 255));
-                                                await Task.Delay(_WaitDelay);
+                                                // This read is awaited; it ends with the reply or
+                                                // after ReadTimeout, and the buffer is converted to
+                                                // hex after it.
+                                                await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                                                 // ReadData is reused for every telegram and is
                                                 // always 255 bytes long, so the hex string covers
                                                 // the whole buffer.
@@ -235,6 +233,7 @@ namespace WELLARIO
                                                     await Task.Delay(_WaitDelay1);
                                                     stm.Read(ReadData, 0, 255);
                                                     rxBuff = ByteArrayToHexString(ReadData);
+                                                    rxBuff = rxBuff.Substring(0, 2);
                                                 }
 
                                                 _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
@@ -401,6 +400,7 @@ namespace WELLARIO
                                             await Task.Delay(_WaitDelay);
                                             stm.Read(ReadData, 0, 255);
                                             rxBuff = ByteArrayToHexString(ReadData);
+                                            rxBuff = rxBuff.Substring(0, 2);
                                         }
 
                                         _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
