@@ -94,6 +94,8 @@ namespace MBusReader.Tests
 
         void Tick(object sender, EventArgs e)
         {
+            // A file dialog's window is shown again for its next use.
+            handled.RemoveWhere(form => !form.Visible);
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 if (form == owner || !form.Visible || handled.Contains(form)) continue;
