@@ -19,7 +19,7 @@ namespace MBusReader.Tests
             using (var bus = new Bus("1:12345678:PAD:07:12345678:300", "2:23456789:PAD:07:5550:215", "5:45678901:ELS:16:1000:190:10"))
             using (var form = Gui.Start())
             {
-                bus.Connect(form, delay: 25);
+                bus.Connect(form, delay: 40);
                 Gui.Get<ComboBox>(form, "cmbSearch1").SelectedIndex = 1;
 
                 Bus.Run(form, "btnSearch_Click", 60000);
@@ -42,7 +42,7 @@ namespace MBusReader.Tests
             using (var bus = new Bus("1:12345678:PAD:07:12345678:300", "0:12345679:PAD:07:5550:215", "2:23456789:ELS:07:1000:190"))
             using (var form = Gui.Start())
             {
-                bus.Connect(form, delay: 25);
+                bus.Connect(form, delay: 40);
                 Gui.Get<ComboBox>(form, "cmbSearch1").SelectedIndex = 0;
                 var list = Gui.Get<DataGridViewX>(form, "dgvSlaveList");
 
