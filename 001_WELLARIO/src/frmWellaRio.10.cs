@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net.Sockets;
 using System.Linq;
 using System.Drawing;
@@ -427,16 +426,12 @@ namespace WELLARIO
                         {
                             stm.Write(data, 0, data.Length);
                             await Task.Delay(_WaitDelay);
-                            // The acknowledge is read within ReadTimeout. A read left running after
-                            // a silent meter would take the next meter's reply.
-                            try
-                            {
-                                if (stm.Read(ReadData, 0, 255) > 0 && ReadData[0] == 0xE5)
-                                    rxBuff = "E5";
-                            }
-                            catch (IOException)
-                            {
-                            }
+                            // The acknowledge read ends with the reply or after ReadTimeout; only
+                            // its first byte counts.
+                            await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
+                            rxBuff = ByteArrayToHexString(ReadData).Substring(0, 2);
+                            if (rxBuff != "E5")
+                                rxBuff = "";
                         }
                         _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
                         AppendText(txtLog, _LogText, Color.DarkGreen);
