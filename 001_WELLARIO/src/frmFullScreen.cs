@@ -197,12 +197,12 @@ namespace WELLARIO
             {
                 System.Resources.ResourceManager res = MBus_Reader.Properties.Resources.ResourceManager;
                 // GetObject returns null when the name is missing. The cast then gives null, and
-                // the header is drawn without an image.
-                Bitmap b = (Bitmap)res.GetObject("Button_Gray_Stripe_01_050");
-
+                // the header is drawn without an image. Each call gives a new bitmap, so it is
+                // released after drawing.
                 // The header is painted first so the sort marker drawn next is not covered by the
                 // background fill.
-                GridDrawCustomHeaderColumns(dgvShowContent, e, b, DGVHeaderImageAlignments.SingleRight);
+                using (Bitmap b = (Bitmap)res.GetObject("Button_Gray_Stripe_01_050"))
+                    GridDrawCustomHeaderColumns(dgvShowContent, e, b, DGVHeaderImageAlignments.SingleRight);
 
                 DataGridView dgv = (DataGridView)sender;
                 Color sortColor = Color.Red;
@@ -226,7 +226,8 @@ namespace WELLARIO
 
             // The background is filled here because the default painting is skipped once Handled
             // is set, and without this fill old pixels would stay visible.
-            g.FillRectangle(new SolidBrush(dgv.ColumnHeadersDefaultCellStyle.BackColor), e.CellBounds);
+            using (var back = new SolidBrush(dgv.ColumnHeadersDefaultCellStyle.BackColor))
+                g.FillRectangle(back, e.CellBounds);
 
             if (img != null)
             {
@@ -262,15 +263,15 @@ namespace WELLARIO
 
                     case var case4 when case4 == DGVHeaderImageAlignments.Tile:
                         {
-                            var tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile);
-                            g.FillRectangle(tb, e.ClipBounds);
+                            using (var tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile))
+                                g.FillRectangle(tb, e.ClipBounds);
 
                             break;
                         }
 
                     default:
                         {
-                            g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y, e.ClipBounds.Width, e.CellBounds.Height);
+                            g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                             break;
                         }
                 }
@@ -348,8 +349,8 @@ namespace WELLARIO
 
                     case var case13 when case13 == DataGridViewContentAlignment.TopRight:
                         {
-                            stringF.Alignment = StringAlignment.Center;
-                            stringF.LineAlignment = StringAlignment.Center;
+                            stringF.Alignment = StringAlignment.Far;
+                            stringF.LineAlignment = StringAlignment.Near;
                             break;
                         }
                 }
@@ -360,7 +361,8 @@ namespace WELLARIO
 
                 var colStyle = dgv.ColumnHeadersDefaultCellStyle;
 
-                g.DrawString(e.Value.ToString(), colStyle.Font, new SolidBrush(colStyle.ForeColor), e.CellBounds, stringF);
+                using (var text = new SolidBrush(colStyle.ForeColor))
+                    g.DrawString(e.Value.ToString(), colStyle.Font, text, e.CellBounds, stringF);
             }
 
             // Handled is set so the grid does not paint its own header over the custom drawing.

@@ -124,7 +124,8 @@ namespace WELLARIO
         private void GridDrawCustomHeaderColumns(System.Windows.Forms.DataGridView dgv, System.Windows.Forms.DataGridViewCellPaintingEventArgs e, Image img, DGVHeaderImageAlignments Style)
         {
             Graphics g = e.Graphics;
-            g.FillRectangle(new SolidBrush(dgv.ColumnHeadersDefaultCellStyle.BackColor), e.CellBounds);
+            using (var back = new SolidBrush(dgv.ColumnHeadersDefaultCellStyle.BackColor))
+                g.FillRectangle(back, e.CellBounds);
             if (img != null)
             {
                 var _with1 = e.CellBounds;
@@ -146,13 +147,13 @@ namespace WELLARIO
                         g.DrawImage(img, _with1.X + (_with1.Width - img.Width), _with1.Y + (_with1.Height - img.Height) / 2, img.Width, img.Height);
                         break;
                     case DGVHeaderImageAlignments.Tile:
-                        var brush = new TextureBrush(img, WrapMode.Tile);
                         // The tile fill covers e.ClipBounds, not just this cell, so it may paint
                         // over whatever the clip area spans.
-                        g.FillRectangle(brush, e.ClipBounds);
+                        using (var brush = new TextureBrush(img, WrapMode.Tile))
+                            g.FillRectangle(brush, e.ClipBounds);
                         break;
                     default:
-                        g.DrawImage(img, _with1.X, _with1.Y, e.ClipBounds.Width, e.CellBounds.Height);
+                        g.DrawImage(img, _with1.X, _with1.Y, e.CellBounds.Width, e.CellBounds.Height);
                         break;
                 }
             }
@@ -213,7 +214,8 @@ namespace WELLARIO
                 _with2.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
                 _with2.Trimming = StringTrimming.None;
                 var _with3 = dgv.ColumnHeadersDefaultCellStyle;
-                g.DrawString(e.Value.ToString(), _with3.Font, new SolidBrush(_with3.ForeColor), e.CellBounds, sf);
+                using (var text = new SolidBrush(_with3.ForeColor))
+                    g.DrawString(e.Value.ToString(), _with3.Font, text, e.CellBounds, sf);
             }
             e.Handled = true;
         }
@@ -270,10 +272,11 @@ namespace WELLARIO
             if (e.RowIndex == -1)
             {
                 System.Resources.ResourceManager my = MBus_Reader.Properties.Resources.ResourceManager;
-                Bitmap imgheader = (Bitmap)my.GetObject("Button_Gray_Stripe_01_050");
                 // The header image is drawn at the right edge, the same place the sort glyph below
-                // uses with right alignment, so the arrow is drawn over it.
-                GridDrawCustomHeaderColumns(dgvSlaveList1, e, imgheader, DGVHeaderImageAlignments.SingleRight);
+                // uses with right alignment, so the arrow is drawn over it. GetObject gives a new
+                // bitmap on each call, so it is released after drawing.
+                using (Bitmap imgheader = (Bitmap)my.GetObject("Button_Gray_Stripe_01_050"))
+                    GridDrawCustomHeaderColumns(dgvSlaveList1, e, imgheader, DGVHeaderImageAlignments.SingleRight);
                 // Ok, now add our special sorting glyph.
                 DataGridView gridView = (DataGridView)sender;
                 System.Drawing.Color CustomHeaderSortingglyphColor = Color.Red;

@@ -590,7 +590,7 @@ namespace WELLARIO
             checkboxHeader2.Size = new Size(18, 18);
             checkboxHeader2.Location = rect.Location;
 
-            checkboxHeader2.CheckedChanged += new EventHandler(checkBox1_CheckedChanged);
+            checkboxHeader2.CheckedChanged += new EventHandler(checkboxHeader1_CheckedChanged);
             dgvSlaveList.Controls.Add(checkboxHeader2);
         }
 
