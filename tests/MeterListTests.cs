@@ -9,6 +9,8 @@ namespace MBusReader.Tests
 {
     public class MeterListTests
     {
+        const string Header = "Location,Primary Address,Secondary ID,State / Error-Code,Manufacture,Version,Medium,No of Parameters,COM / TCP";
+
         static DataGridViewX List(frmWellaRio form)
         {
             return Gui.Get<DataGridViewX>(form, "dgvSlaveList");
@@ -128,8 +130,7 @@ namespace MBusReader.Tests
                 Gui.Click(form, "btn7_Click");
                 Assert.Contains("Data Exported Successfully!...", dialogs.Messages);
                 string file = save.FileName;
-                Assert.Equal("Location,Primary Address,Secondary ID,State / Error-Code,Manufacture,Version,Medium,No of Parameters,COM / TCP,",
-                    File.ReadAllLines(file)[0]);
+                Assert.Equal(Header, File.ReadAllLines(file)[0]);
 
                 List(form).Rows.Clear();
                 var open = Gui.Get<OpenFileDialog>(form, "OFDImportCSVFile");
@@ -149,11 +150,25 @@ namespace MBusReader.Tests
                 Assert.Equal("Choose the Correct File or Data Error...", dialogs.Messages.Last());
                 Assert.Equal(4, List(form).RowCount);
 
+                File.WriteAllText(wrong, Header + "\r\nHall,1\r\n");
+                open.FileName = wrong;
+                Gui.Click(form, "btn5_Click");
+                Assert.StartsWith("Wrong File Selected for Import", dialogs.Messages.Last());
+                Assert.Equal(4, List(form).RowCount);
+
                 string[][] shown = null;
                 dialogs.Inspect = dialog => shown = dialog.Controls[0].Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
                     .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => System.Convert.ToString(c.Value)).ToArray()).ToArray();
                 Gui.Click(form, "btn9_Click");
                 Assert.Equal(before.Concat(before), shown);
+
+                // A line with an address above 250 is reported and skipped; the next one is read.
+                List(form).Rows.Clear();
+                File.WriteAllText(wrong, Header + "\r\nHall,300,12345678,,,,,,\r\nRoof,2,00000123,,,,,,\r\n");
+                open.FileName = wrong;
+                Gui.Click(form, "btn5_Click");
+                Assert.Equal(new[] { "The Row 1 of Primary Address is Greater than 250", "Data Imported Successfully!..." }, dialogs.Messages.Skip(dialogs.Messages.Count - 2));
+                Assert.Equal(new[] { "Roof", "2", "00000123" }, Rows(form).Single().Take(3));
 
                 Gui.Get<RadioButton>(form, "radioButton2").Checked = true;
                 Gui.Click(form, "btn5_Click");

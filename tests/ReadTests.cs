@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
@@ -64,6 +65,41 @@ namespace MBusReader.Tests
                 Assert.Equal(10, readings.RowCount);
                 Assert.False(Gui.Get<Timer>(form, "TimerPoll").Enabled);
                 Assert.True(Gui.Get<ButtonX>(form, "btn1").Enabled);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyDelayStopsAJobBeforeTheConnectionOpens()
+        {
+            using (var bus = new Bus("1:12345678:PAD:07:12345678:300"))
+            using (var form = Gui.Start())
+            using (var dialogs = new Dialogs(form))
+            {
+                bus.Connect(form);
+                Bus.AddRow(form, true, "Hall", "1", "12345678");
+                var list = Gui.Get<DataGridViewX>(form, "dgvSlaveList");
+                list.CurrentCell = list.Rows[0].Cells[1];
+                System.Action closed = () =>
+                {
+                    Assert.False(Gui.Get<ButtonX>(form, "btn6").Enabled);
+                    Assert.False(Gui.Get<System.Net.Sockets.TcpClient>(form, "MBUSTcpClient").Connected);
+                };
+                var delay = Gui.Get<TextBoxX>(form, "txtWaitDelay");
+                delay.Text = "";
+
+                foreach (string handler in new[] { "btn3_Click", "buttonItem10_Click" })
+                {
+                    Assert.Throws<TargetInvocationException>(() => Gui.Click(form, handler));
+                    closed();
+                }
+                foreach (string handler in new[] { "readSlaveToolStripMenuItem_Click", "btnSearch_Click" })
+                {
+                    int shown = dialogs.Messages.Count;
+                    Gui.Click(form, handler);
+                    Assert.Equal(shown + 1, dialogs.Messages.Count);
+                    closed();
+                }
+                Assert.Equal(1, list.RowCount);
             }
         }
 

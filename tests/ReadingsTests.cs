@@ -62,6 +62,15 @@ namespace MBusReader.Tests
                 Assert.Equal("Wrong File Selected for Import\nPlease do Cross Verify the File by Opening Manually...", dialogs.Messages.Last().Replace("\r", ""));
                 // Without "append", the grid is emptied before the file is checked.
                 Assert.Equal(0, readings.RowCount);
+
+                // With "append", the rows already there stay.
+                Gui.Get<CheckBox>(form, "chkAppenddata").Checked = true;
+                open.FileName = save.FileName;
+                Gui.Click(form, "btnimport1_Click");
+                open.FileName = wrong;
+                Gui.Click(form, "btnimport1_Click");
+                Assert.StartsWith("Wrong File Selected for Import", dialogs.Messages.Last());
+                Assert.Equal(before, Rows(readings));
             }
             Directory.Delete(folder, true);
         }

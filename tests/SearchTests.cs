@@ -16,11 +16,13 @@ namespace MBusReader.Tests
         [Fact]
         public void PrimarySearchListsTheMetersAndCountsTheAddresses()
         {
-            using (var bus = new Bus("1:12345678:PAD:07:12345678:300", "2:23456789:PAD:07:5550:215", "5:45678901:ELS:16:1000:190:10"))
+            using (var bus = new Bus("3:12345678:PAD:07:12345678:300", "2:23456789:PAD:07:5550:215", "5:45678901:ELS:16:1000:190:10"))
             using (var form = Gui.Start())
             {
                 bus.Connect(form, delay: 40);
                 Gui.Get<ComboBox>(form, "cmbSearch1").SelectedIndex = 1;
+                // A meter left selected answers the first telegram; address 1 is silent after it.
+                bus.Meter("45678901").Selected = true;
 
                 Bus.Run(form, "btnSearch_Click", 60000);
 
@@ -28,8 +30,8 @@ namespace MBusReader.Tests
                 // Primary Address, Secondary ID, State / Error-Code, Manufacture, Version, Medium, No of Parameters
                 Assert.Equal(new[]
                 {
-                    new[] { "1", "12345678", "00 / ", "PAD", "01", "07/Water", "5" },
                     new[] { "2", "23456789", "00 / ", "PAD", "01", "07/Water", "5" },
+                    new[] { "3", "12345678", "00 / ", "PAD", "01", "07/Water", "5" },
                     new[] { "5", "45678901", "10 / No Flow", "ELS", "01", "16/Cold Water", "5" },
                 }, Rows(list));
                 Assert.Equal(new[] { "250", "3", "247" }, new[] { "lblT", "lblS", "lblF" }.Select(n => Gui.Get<Label>(form, n).Text));

@@ -45,6 +45,13 @@ namespace MBusReader.Tests
                 OnRow(form, 1, "readSlaveToolStripMenuItem_Click");
                 Assert.Equal("Reading Secondary ID  23456789 Success .... ", dialogs.Messages.Last());
                 Assert.Equal(new[] { "Roof|23456789" }, Read(form, 0).Zip(Read(form, 4), (a, b) => a + "|" + b));
+
+                // A silent meter gets an error row and no success message.
+                Bus.AddRow(form, false, "Gone", "9", "99999999");
+                int shown = dialogs.Messages.Count;
+                OnRow(form, 2, "readSlaveToolStripMenuItem_Click");
+                Assert.Equal(shown, dialogs.Messages.Count);
+                Assert.Equal(new[] { "9|**Error**" }, Read(form, 3).Zip(Read(form, 7), (a, b) => a + "|" + b));
             }
         }
 
@@ -71,6 +78,20 @@ namespace MBusReader.Tests
 
                 OnRow(form, 0, "appResetToPrimaryAddrToolStripMenuItem_Click");
                 Assert.Equal("App reset for Pr.Addr Done Sucessfully for 7 .... ", dialogs.Messages.Last());
+
+                // A meter that does not answer is reported as an error.
+                SetRow(form, 0, "7", "99999999");
+                int shown = dialogs.Messages.Count;
+                OnRow(form, 0, "setPrAddrViaSecondaryIDToolStripMenuItem_Click");
+                Assert.Equal(shown + 1, dialogs.Messages.Count);
+                Assert.DoesNotContain("Sucessfully", dialogs.Messages.Last());
+
+                // An address out of range gives the connection and the controls back.
+                SetRow(form, 0, "250", "12345678");
+                Gui.Click(form, "setPrAddrViaSecondaryIDToolStripMenuItem_Click");
+                Assert.StartsWith("Primary Address must be Between 0 to 250", dialogs.Messages.Last());
+                Assert.False(Gui.Get<DevComponents.DotNetBar.ButtonX>(form, "btn6").Enabled);
+                Assert.False(Gui.Get<System.Net.Sockets.TcpClient>(form, "MBUSTcpClient").Connected);
             }
         }
 
@@ -106,6 +127,21 @@ namespace MBusReader.Tests
                 Assert.Contains("***App Primary Address Reset Sucessfully... 11", log.Text);
                 Assert.Contains("***App Primary Address Reset Sucessfully... 12", log.Text);
                 Assert.Equal(4, bus.Meter("45678901").PrimaryAddress);
+
+                // Reset all is a broadcast and is sent with no row checked.
+                foreach (DataGridViewRow row in Gui.Get<DataGridViewX>(form, "dgvSlaveList").Rows)
+                    row.Cells[0].Value = false;
+                log.Text = "";
+                Bus.Run(form, "buttonItem9_Click");
+                Assert.Contains("Appl. Reset to Primary address!..", log.Text);
+
+                // A checked meter that does not answer ends the batch with an error.
+                SetRow(form, 2, "13", "99999999");
+                Gui.Get<DataGridViewX>(form, "dgvSlaveList").Rows[2].Cells[0].Value = true;
+                int shown = dialogs.Messages.Count;
+                Bus.Run(form, "buttonItem6_Click");
+                Assert.Equal(shown + 1, dialogs.Messages.Count);
+                Assert.DoesNotContain("Sucessfully", dialogs.Messages.Last());
             }
         }
     }

@@ -53,7 +53,8 @@ namespace WELLARIO
                     await Task.Delay(_WaitDelay);
                     // The read is awaited: it ends with the reply or after the ReadTimeout of
                     // _WaitDelay1, so no read is left running to take the next reply. ReadData is
-                    // never cleared, so an earlier reply can still be in it.
+                    // cleared before the later reads, so a read that times out finds no earlier
+                    // reply in it.
                     await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     // Only the first byte is kept, as two hex characters; any other first byte
@@ -87,6 +88,7 @@ namespace WELLARIO
                 {
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay);
+                    Array.Clear(ReadData, 0, ReadData.Length);
                     await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                     rxBuff = ByteArrayToHexString(ReadData);
                     rxBuff = rxBuff.Substring(0, 2);
@@ -129,6 +131,7 @@ namespace WELLARIO
                     {
                         stm.Write(data, 0, data.Length);
                         await Task.Delay(_WaitDelay);
+                        Array.Clear(ReadData, 0, ReadData.Length);
                         await Task.WhenAny(Task.Run(() => stm.Read(ReadData, 0, 255)));
                         rxBuff = ByteArrayToHexString(ReadData);
                         rxBuff = rxBuff.Substring(0, 2);
@@ -171,7 +174,7 @@ namespace WELLARIO
                             await Task.Delay(_WaitDelay1);
                             // The readout reply is read synchronously; if no bytes come in, this
                             // blocks until the ReadTimeout set from _WaitDelay1, and a timeout
-                            // exception ends the whole scan through the catch.
+                            // exception ends the whole scan through the catch, which shows it.
                             stm.Read(ReadData, 0, 255);
                             rxBuff = ByteArrayToHexString(ReadData);
                             ParseMBUSData(rxBuff);
@@ -204,8 +207,11 @@ namespace WELLARIO
                     lblF.Text = Convert.ToString(_TotalSlavesFailed);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A stop by the user has already given btn6 back; any other failure is shown.
+                if (btn6.Enabled)
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             finally

@@ -75,9 +75,7 @@ namespace WELLARIO
             {
                 dgvSlaveList1.Rows[i - 1].Cells[0].Value = _Location; //area
                 dgvSlaveList1.Rows[i - 1].Cells[1].Value = System.DateTime.Now.ToString("dd-MM-yyyy");
-                // "hh" is the 12-hour clock with no AM/PM marker, so 09:15 and 21:15 show the same
-                // text.
-                dgvSlaveList1.Rows[i - 1].Cells[2].Value = System.DateTime.Now.ToString("hh:mm:ss");
+                dgvSlaveList1.Rows[i - 1].Cells[2].Value = System.DateTime.Now.ToString("HH:mm:ss");
                 dgvSlaveList1.Rows[i - 1].Cells[3].Value = _prAddr;
                 dgvSlaveList1.Rows[i - 1].Cells[4].Value = _secndryID;
                 dgvSlaveList1.Rows[i - 1].Cells[5].Value = _mans;
@@ -120,7 +118,7 @@ namespace WELLARIO
             {
                 dgvSlaveList1.Rows[i - 1].Cells[0].Value = ""; //area
                 dgvSlaveList1.Rows[i - 1].Cells[1].Value = System.DateTime.Now.ToString("dd-MM-yyyy");
-                dgvSlaveList1.Rows[i - 1].Cells[2].Value = System.DateTime.Now.ToString("hh:mm:ss");
+                dgvSlaveList1.Rows[i - 1].Cells[2].Value = System.DateTime.Now.ToString("HH:mm:ss");
                 dgvSlaveList1.Rows[i - 1].Cells[3].Value = _prAddr;
                 dgvSlaveList1.Rows[i - 1].Cells[4].Value = _secndryID;
                 dgvSlaveList1.Rows[i - 1].Cells[5].Value = _mans;
@@ -496,13 +494,15 @@ namespace WELLARIO
             // The same combo value, in milliseconds, is used for both read and write timeouts.
             ReadPort.ReadTimeout = Convert.ToInt32(cmbReadTimeout.Text.ToString());
             ReadPort.WriteTimeout = Convert.ToInt32(cmbReadTimeout.Text.ToString());
+            // An open port is closed first: its name cannot change while it is open, and it is
+            // opened again below.
+            if (ReadPort.IsOpen)
+                ReadPort.Close();
             ReadPort.PortName = cmbComport.Text.ToString();
             // Code page 1252 is single-byte, so each received byte becomes exactly one char in the
             // string buffer.
             ReadPort.Encoding = System.Text.Encoding.GetEncoding(1252);
             rxBuff = "";
-            if (!ReadPort.IsOpen)
-                ReadPort.Close();
 
 
             ReadPort.DataReceived += new SerialDataReceivedEventHandler(ReadPort_DataReceived);
@@ -596,7 +596,7 @@ namespace WELLARIO
                 MessageBox.Show("TCP Connection Error: " + ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 _PortError = 1;
                 lblPortStatus.Text = "TCP Port Failure...";
-                lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; " + cmbComport.Text + " ; Baud Rate : " + cmbBaudRate.Text + " ; Parity : " + cmbParity.Text + " , " + lblPortStatus.Text;
+                lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; TCP IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + " , " + lblPortStatus.Text;
                 EnableComponent2();
             }
         }

@@ -16,6 +16,7 @@ namespace WELLARIO
         private void btnimport1_Click(object sender, EventArgs e)
         {
                     DialogResult result = OFDImportCSVFile.ShowDialog();
+                    int _RowsBefore = 0;
                     try
                     {
                     if (result == DialogResult.OK)
@@ -25,6 +26,7 @@ namespace WELLARIO
                             dgvSlaveList1.Rows.Clear();
 
                         }
+                        _RowsBefore = dgvSlaveList1.Rows.Count;
 
                         strFileContent = System.IO.File.ReadAllText(OFDImportCSVFile.FileName);
 
@@ -189,9 +191,9 @@ namespace WELLARIO
                 }
                     catch (Exception ex)
                     {
-                        // Removes only the last grid row, which is the row added before its cells
+                        // Removes only the last grid row when this import added it before its cells
                         // failed to fill. Rows imported before it stay in the grid.
-                        if (dgvSlaveList1.Rows.Count > 0)
+                        if (dgvSlaveList1.Rows.Count > _RowsBefore)
                             dgvSlaveList1.Rows.Remove(dgvSlaveList1.Rows[dgvSlaveList1.Rows.Count - 1]);
 
                         // The error kind is picked by message text: format errors contain "Input
@@ -323,6 +325,10 @@ namespace WELLARIO
                     LoadSlaveListGrid1();
                 }
               
+                // Delays are milliseconds read from the text boxes. Non-numeric text throws
+                // here, before the port is opened, and the catch shows the error.
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
 
                 EnableComponent1();
                 if (radioButton1.Checked == true)
@@ -335,20 +341,15 @@ namespace WELLARIO
                 // telegram is sent.
                 if (_PortError == 0)
                 {
-                    // Delays are milliseconds read from the text boxes. Non-numeric text throws
-                    // here, and the empty catch ends the click silently.
-                    _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                    _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
-
-
                     int _iindex;
 
                     _iindex = this.dgvSlaveList.CurrentCell.RowIndex;
                     SendReadSingleMBUSCommand(_iindex);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -477,8 +478,11 @@ namespace WELLARIO
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A stop by the user has already given btn6 back; any other failure is shown.
+                if (btn6.Enabled)
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -651,12 +655,14 @@ namespace WELLARIO
 
                                         // Equality is used, so when the retry box holds 0 the
                                         // count has to wrap past 255 before it matches. When it
-                                        // matches, an error row is written and the loop ends.
+                                        // matches, an error row is written and the read ends
+                                        // without the success message.
                                         if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
                                         {
                                             // The error row takes the primary address, the
                                             // secondary ID and column 5 of the selected entry.
                                             FillSlaveListGrid1Error(this.dgvSlaveList.Rows[_Rindex].Cells[2].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[3].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[5].Value.ToString());
+                                            return;
                                         }
                                         else
                                         {
@@ -745,6 +751,7 @@ namespace WELLARIO
                                     if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
                                     {
                                         FillSlaveListGrid1Error(this.dgvSlaveList.Rows[_Rindex].Cells[2].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[3].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[5].Value.ToString());
+                                        return;
                                     }
                                     else
                                     {
@@ -764,8 +771,11 @@ namespace WELLARIO
 
                 #endregion
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A stop by the user has already given btn6 back; any other failure is shown.
+                if (btn6.Enabled)
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -820,6 +830,8 @@ namespace WELLARIO
                 else
                 {
                     MessageBox.Show("Primary Address must be Between 0 to 250..." + System.Environment.NewLine + "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    StopPortEndofLoop();
+                    EnableComponent2();
                     return;
                 }
             }

@@ -433,14 +433,15 @@ namespace WELLARIO
                 }
 
         }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any exception during a mode 4 reset still shows the "Done" message. Exceptions
-                // in other modes produce no dialog.
+                // The broadcast of mode 4 gets no reply, so its read timing out still shows the
+                // "Done" message. An exception in the other modes is shown as the error it is.
                 if (_prAddrSecID1 == 4)
                     MessageBox.Show("App reset for ALL Pr.Addr Done.." + Environment.NewLine +
                         "If Rx: Not Recd. in monitor Log Page Contact Manufacture...!", GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                
+                else
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -607,10 +608,10 @@ namespace WELLARIO
                     byte[] data = SerialRawTelegram(_telgram1);
                     stm.Write(data, 0, data.Length);
                     await Task.Delay(_WaitDelay1);
-                    // Unlike WriteSingleCommand, the TCP reply is logged as the full 255-byte
-                    // buffer in hex, not just the first byte.
-                    stm.Read(ReadData, 0, 255);
-                   rxBuff = ByteArrayToHexString(ReadData);
+                    // Unlike WriteSingleCommand, the TCP reply is logged whole in hex, not just the
+                    // first byte; only the bytes received are kept, three characters each.
+                    int _count = stm.Read(ReadData, 0, 255);
+                   rxBuff = ByteArrayToHexString(ReadData).Substring(0, 3 * _count);
 
                 }
                 
@@ -621,14 +622,15 @@ namespace WELLARIO
 
                 AppendText(txtLog1, _LogText, Color.DarkGreen);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // On any failure, an empty Rx line is still logged so each Tx line in the log gets
-                // a matching Rx line.
+                // a matching Rx line, followed by the error.
                 rxBuff = "";
                 _LogText = "Rx-Buffer : " + rxBuff + Environment.NewLine;
 
                 AppendText(txtLog1, _LogText, Color.DarkGreen);
+                AppendText(txtLog1, ex.Message + Environment.NewLine, Color.Red);
             }
             finally
             {
@@ -669,9 +671,6 @@ namespace WELLARIO
             txtLog1.Text = "";
         }
 
-        /// <summary>
-        /// Unlike the other two send buttons, this one does not check btn6 before sending.
-        /// </summary>
         private void buttonX2_Click(object sender, EventArgs e)
         {
             try
@@ -681,6 +680,12 @@ namespace WELLARIO
                     MessageBox.Show("No Telegram to Send!..." + Environment.NewLine +
                   "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     txtTelegram2.Focus();
+                    return;
+                }
+                if (btn6.Enabled)
+                {
+                    MessageBox.Show("Some Other Polling is going on !..." + Environment.NewLine +
+                  "Operation Terminated ! Stop Other Polling and Send Telegram.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -757,9 +762,9 @@ namespace WELLARIO
 
                 string ExportRtfText = "Saved From MBus Reader Version " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "        " + DateTime.Now.ToString() + Environment.NewLine + lblPortDetails1.Text + Environment.NewLine + Environment.NewLine;
                 string[] lines1 = rtb1.Lines;
-                // The first log line is overwritten by the header, not prepended. The header
-                // contains line breaks, so it occupies several lines in the saved file.
-                lines1[0] = ExportRtfText;
+                // The header is put before the first log line. It contains line breaks, so it
+                // occupies several lines in the saved file.
+                lines1[0] = ExportRtfText + lines1[0];
                 rtb1.Lines = lines1;
 
                 File.WriteAllText(saveFileDialog1.FileName, rtb1.Text);
@@ -807,7 +812,7 @@ namespace WELLARIO
 
                 string ExportRtfText = "Saved From MBus Reader Version " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "        " + DateTime.Now.ToString() + Environment.NewLine + lblPortDetails1.Text + Environment.NewLine + Environment.NewLine;
                 string[] lines1 = rtb1.Lines;
-                lines1[0] = ExportRtfText;
+                lines1[0] = ExportRtfText + lines1[0];
                 rtb1.Lines = lines1;
                 File.WriteAllText(saveFileDialog2.FileName, rtb1.Text);
 

@@ -47,10 +47,9 @@ namespace WELLARIO
             }
 
 
-            // The two-second pause runs on the calling thread and blocks it, because nothing in
-            // this method is awaited. The progress bar, inputs and poll flags are reset only after
-            // this pause.
-            Thread.Sleep(2000);
+            // The two-second pause is awaited, so the window stays responsive. The progress bar,
+            // inputs and poll flags are reset only after this pause.
+            await Task.Delay(2000);
             pbX2.Visible = false;
             EnableComponent2();
             // Both flags are cleared together so the next poll starts from a clean state.
@@ -410,10 +409,12 @@ namespace WELLARIO
         }
 
         /// <summary>
-        /// Only column index 2 gets the digit filter. Other columns accept any keystroke.
+        /// Only column index 2 gets the digit filter. Other columns accept any keystroke. The grid
+        /// reuses its editing control, so the filter is taken off first.
         /// </summary>
         private void dgvSlaveList_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
+            e.Control.KeyPress -= new KeyPressEventHandler(TextBox_KeyPress);
             if (dgvSlaveList.CurrentCell.ColumnIndex == dgvSlaveList.Columns[2].Index)
             {
                 if (e.Control != null)

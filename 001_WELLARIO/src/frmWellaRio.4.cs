@@ -940,13 +940,16 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
+                // A stop by the user has already given btn6 back; any other failure is shown.
+                if (btn6.Enabled)
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
                 // The finally block runs after normal completion, after every early return from a
-                // stop request and after an exception swallowed by the empty catch. Every exit
-                // therefore hides the progress bar, calls StopPortEndofLoop and shows
-                // "Completed..", including a run that was stopped or failed.
+                // stop request and after an exception shown by the catch. Every exit therefore
+                // hides the progress bar, calls StopPortEndofLoop and shows "Completed..",
+                // including a run that was stopped or failed.
                 pbX2.Visible = false;
                 StopPortEndofLoop();
                 lblSearching.Text = "Completed..";

@@ -996,6 +996,7 @@ namespace WELLARIO
                 mnuCutItem = new MenuItem("Clear All");
                 mnuCutItem.Click += new System.EventHandler(ClearAction);
                 cm.MenuItems.Add(mnuCutItem);
+                txtLog.ContextMenu?.Dispose();
                 txtLog.ContextMenu = cm;
             }
         }
@@ -1084,6 +1085,10 @@ namespace WELLARIO
         {
             try
             {
+                // A non-numeric delay text throws here, before the port is opened, and the catch
+                // below shows it as a warning.
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
                 if (radioButton1.Checked)
                     setSerialPort();
                 else
@@ -1099,12 +1104,6 @@ namespace WELLARIO
                        
                     EnableComponent1();
 
-                    // A non-numeric delay text throws here, and the catch below shows it as a
-                    // warning.
-                    _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                    _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
-                       
-                    
                     if (cmbSearch1.SelectedIndex == 1)
                     {
                         tableLayoutPanel1.Visible = true;
@@ -1167,6 +1166,9 @@ namespace WELLARIO
                 return;
             }
 
+            // A non-numeric delay throws here, before the port is opened or a control locked.
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
             PollCompleted = false;
             // When polling is already under way the port is left open rather than reopened.
             if (!PollClicked)
@@ -1184,8 +1186,6 @@ namespace WELLARIO
                 EnableComponent1();
                 btn3.Enabled = false;
                 btn4.Enabled = false;
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
                 SendReadMBUSCommand();
             }
         }

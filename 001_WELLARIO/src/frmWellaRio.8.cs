@@ -11,6 +11,7 @@ namespace WELLARIO
         {
             if (DemoVersion && radioButton2.Checked == true) { MessageBox.Show("Demo Version of TCP has No Option to Import...Process Terminated...", ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
             int n = 0;
+            int _RowsBefore = dgvSlaveList.Rows.Count;
             DialogResult response;
             response = OFDImportCSVFile.ShowDialog();
 
@@ -35,8 +36,8 @@ namespace WELLARIO
                         
                         for (intFieldRowValue = 0; intFieldRowValue <= (strArrFieldValue.Length-1); intFieldRowValue++)
                         {
-                            // The first line must be the header. The trailing comma is trimmed
-                            // because export writes a comma after every header name. The check
+                            // The first line must be the header. A trailing comma is trimmed, so
+                            // a header that ends in one is read as well. The check
                             // runs on each pass, but only the header line is tested.
                             strArrFileHeader = strArrFieldValue[0].ToString().TrimEnd(new char[] { ',' }).Split(',');
 
@@ -155,11 +156,9 @@ namespace WELLARIO
                                
                                 if (Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) <= 250 && Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) >= 0)
                                 {
-                                    // The data line number minus one is used as the grid row. This
-                                    // keeps both in step only while every earlier line was added.
-                                    // After a skipped line, the next line's index points one past
-                                    // the last row.
-                                    intGridRowIterator = intFieldRowValue - 1;
+                                    // The row about to be added is the grid's next index, also
+                                    // after a skipped line.
+                                    intGridRowIterator = dgvSlaveList.Rows.Count;
                                     if(dgvSlaveList.Rows.Count >= SMARTBILLAMR.GlobalData._NoofSlaves){return;}
                                     dgvSlaveList.Rows.Add();
                                     dgvSlaveList.Rows[intGridRowIterator].Cells[1].Value = strArrRowFieldValueOnly[0].ToString();
@@ -253,7 +252,8 @@ namespace WELLARIO
             }
             catch (Exception ex) 
             {
-                if (dgvSlaveList.Rows.Count>0) dgvSlaveList.Rows.Add (-1); 
+                // A row this import added before its cells failed to fill is removed again.
+                if (dgvSlaveList.Rows.Count > _RowsBefore) dgvSlaveList.Rows.RemoveAt(dgvSlaveList.Rows.Count - 1);
                 // Errors are sorted by message text. "Input string" comes from a failed number
                 // conversion and "Index" from a short row or header. Both are reported as a wrong
                 // file.
@@ -313,7 +313,7 @@ namespace WELLARIO
                         }
                         // The header is written first, then the rows are appended. Trim drops the
                         // final CRLF, and import tolerates either form.
-                        System.IO.File.WriteAllText(SFDExportCSVFile.FileName, strFileColumn.Trim() + "\r\n");
+                        System.IO.File.WriteAllText(SFDExportCSVFile.FileName, strFileColumn.Trim().TrimEnd(',') + "\r\n");
                         System.IO.File.AppendAllText(SFDExportCSVFile.FileName, strFileContent.Trim());
                         MessageBox.Show("Data Exported Successfully!...", ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         // Returning here still resets the cursor through the finally block.
@@ -428,6 +428,10 @@ namespace WELLARIO
                           "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
+            // The progress bar counts up to the poll interval entered in txtPollSec. A
+            // non-numeric entry throws here, before the port is opened or the timer started,
+            // because this method has no catch.
+            pbX3.Maximum = Convert.ToInt32 (txtPollSec.Text.ToString())   ;
             // The selected transport decides which port is opened. Polling starts only if that
             // left _PortError at 0.
             if (radioButton1.Checked == true)
@@ -439,9 +443,6 @@ namespace WELLARIO
                 TimerPoll.Enabled = true;
                 PollCompleted = true;
                 PollClicked = true;
-                // The progress bar counts up to the poll interval entered in txtPollSec. A
-                // non-numeric entry throws here, because this method has no catch.
-                pbX3.Maximum = Convert.ToInt32 (txtPollSec.Text.ToString())   ;
                 pbX3.Value = 0;
                 // The interval box is locked while polling, because the timer compares against its
                 // text on every tick.

@@ -111,8 +111,9 @@ namespace WELLARIO
                 for (int i = 0; i <= dgvSlaveList.RowCount - 1; i++)
                 {
 
-                    if (dgvSlaveList.Rows[i].Cells[0].Value != null)
-                        if (dgvSlaveList.Rows[i].Cells[0].Value.ToString() == "True")
+                    // Mode 4 is a broadcast and takes the first row whether it is checked or not.
+                    if (dgvSlaveList.Rows[i].Cells[0].Value != null || _prAddrSecID1 == 4)
+                        if (_prAddrSecID1 == 4 || dgvSlaveList.Rows[i].Cells[0].Value.ToString() == "True")
                         {
                             _lclCount += 1;
                             _retry = 0;
@@ -461,8 +462,11 @@ namespace WELLARIO
                 MessageBox.Show("App reset for ALL Pr.Addr Done.." + Environment.NewLine + "If Rx: Not Recd. in monitor Log Page Contact Manufacture...!", GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);          
 
         }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A stop by the user has already given btn6 back; any other failure is shown.
+                if (btn6.Enabled)
+                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -590,6 +594,12 @@ namespace WELLARIO
         /// </summary>
         private void buttonItem10_Click(object sender, EventArgs e)
         {
+            // The delays and the current row are taken before the port is opened, so a
+            // non-numeric delay or a grid with no current cell throws with nothing to undo.
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            int i = dgvSlaveList.CurrentCell.RowIndex;
+
             //Set the Serial or TCP Port accordingly
             if (radioButton1.Checked == true)
                 setSerialPort();
@@ -600,9 +610,6 @@ namespace WELLARIO
             {
                 EnableComponent1();
 
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
-
                 // Unless appending is ticked, the readings grid is reloaded before the read, so only
                 // the new reading is shown. The meter list stays, as its current row is read below.
                 if (chkAppenddata.Checked == false)
@@ -611,9 +618,7 @@ namespace WELLARIO
                 }
 
                 // The row that holds the current cell supplies the location name for the new
-                // reading. A grid with no current cell throws here.
-                int i = dgvSlaveList.CurrentCell.RowIndex;
-
+                // reading.
                 ReadZeroPrAddrMBUSCommand(i);
 
             }
@@ -674,8 +679,9 @@ namespace WELLARIO
                     {
                         stm.Write(data, 0, data.Length);
                         await Task.Delay(_WaitDelay1);
-                        stm.Read(ReadData, 0, 255);
-                        rxBuff = ByteArrayToHexString(ReadData);
+                        // Only the bytes received are kept, three characters each.
+                        int _count = stm.Read(ReadData, 0, 255);
+                        rxBuff = ByteArrayToHexString(ReadData).Substring(0, 3 * _count);
                     }
 
                     String Location = "";
@@ -842,7 +848,7 @@ namespace WELLARIO
 
                         // WriteAllText replaces any existing file, and the rows are then appended.
                         // Trim drops the line break after the last row.
-                        System.IO.File.WriteAllText(SFDExportCSVFile.FileName, strFileColumn.Trim() + "\r\n");
+                        System.IO.File.WriteAllText(SFDExportCSVFile.FileName, strFileColumn.Trim().TrimEnd(',') + "\r\n");
                         System.IO.File.AppendAllText(SFDExportCSVFile.FileName, strFileContent.Trim());
                         MessageBox.Show("Data Exported Successfully!...", this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         if (MessageBox.Show("Do you want to Open the Exported .csv File now ?  ", this.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
