@@ -21,7 +21,7 @@ namespace MBusReader.Tests
                 Assert.Equal(14, Gui.Get<DataGridViewX>(form, "dgvSlaveList1").ColumnCount);
                 Assert.Equal("NO COM FOUND", Gui.Get<ComboBox>(form, "cmbComport").Text);
 
-                var tabs = Gui.Get<SuperTabControl>(form, "lblvis");
+                var tabs = Gui.Get<SuperTabControl>(form, "superTabControl1");
                 foreach (string name in new[] { "superTabItem2", "superTabItem6", "superTabItem1" })
                 {
                     var tab = Gui.Get<SuperTabItem>(form, name);

@@ -205,9 +205,9 @@ namespace WELLARIO
             else
             {
                 superTabItem2.Visible = true ;
-                lblvis.Refresh();
+                superTabControl1.Refresh();
                 MessageBox.Show("Saved Sucessfully ... ", GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                lblvis.SelectedTab = superTabItem2;
+                superTabControl1.SelectedTab = superTabItem2;
                 // Rebuilds the same status line format used in btnTestConnect1_Click,
                 // setSerialPort and the tab change handler.
                 lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; " + cmbComport.Text + " ; Baud Rate : " + cmbBaudRate.Text + " ; Parity : " + cmbParity.Text + " , " + lblPortStatus.Text;
@@ -454,14 +454,14 @@ namespace WELLARIO
         /// These are async void, so the caller cannot await them and an exception thrown inside is
         /// not returned to the caller.
         /// </summary>
-        private async void SendSerialMBUSCommand()
+        private async void SendPrimarySearchMBUSCommand()
         {
-            await SendCommand();
+            await PrimarySearchCommand();
 
         }
-        private async void SendSerialMBUSCommand1()
+        private async void SendSecondarySearchMBUSCommand()
         {
-            await SendCommand1();
+            await SecondarySearchCommand();
 
         }
 
@@ -523,7 +523,7 @@ namespace WELLARIO
                 lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; " + cmbComport.Text + " ; Baud Rate : " + cmbBaudRate.Text + " ; Parity : " + cmbParity.Text + " , " + lblPortStatus.Text;
 
                 // Re-enables the controls so the user can retry after a failed open.
-                EnableComponent2();
+                EnableComponents();
                 return;
             }
             // The buffers are cleared only after a successful open, so bytes left from an earlier
@@ -566,7 +566,7 @@ namespace WELLARIO
                             MessageBox.Show("TCP Connection Failed !", GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             lblPortStatus.Text = "TCP Port Failure...";
                             lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; TCP IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + " , " + lblPortStatus.Text;
-                            EnableComponent2();
+                            EnableComponents();
                             return;
                         }
                     }
@@ -597,7 +597,7 @@ namespace WELLARIO
                 _PortError = 1;
                 lblPortStatus.Text = "TCP Port Failure...";
                 lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; TCP IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + " , " + lblPortStatus.Text;
-                EnableComponent2();
+                EnableComponents();
             }
         }
 

@@ -12,7 +12,7 @@ namespace WELLARIO
             this.SFDExportCSVFile = new System.Windows.Forms.SaveFileDialog();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.saveFileDialog2 = new System.Windows.Forms.SaveFileDialog();
-            this.lblvis = new DevComponents.DotNetBar.SuperTabControl();
+            this.superTabControl1 = new DevComponents.DotNetBar.SuperTabControl();
             this.panel2 = new System.Windows.Forms.Panel();
             this.lblPortDetails1 = new System.Windows.Forms.Label();
             this.lblPortStatus = new System.Windows.Forms.Label();
@@ -190,14 +190,14 @@ namespace WELLARIO
             ((System.ComponentModel.ISupportInitialize)(this.dgvSlaveList1)).BeginInit();
             this.SuspendLayout();
             // 
-            // lblvis
+            // superTabControl1
             // 
-            this.lblvis.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lblvis.Location = new System.Drawing.Point(0, 0);
-            this.lblvis.Size = new System.Drawing.Size(1000, 654);
-            this.lblvis.Name = "lblvis";
-            this.lblvis.TabIndex = 0;
-            this.lblvis.SelectedTabChanged += new System.EventHandler<DevComponents.DotNetBar.SuperTabStripSelectedTabChangedEventArgs>(this.superTabControl1_SelectedTabChanged);
+            this.superTabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.superTabControl1.Location = new System.Drawing.Point(0, 0);
+            this.superTabControl1.Size = new System.Drawing.Size(1000, 654);
+            this.superTabControl1.Name = "superTabControl1";
+            this.superTabControl1.TabIndex = 0;
+            this.superTabControl1.SelectedTabChanged += new System.EventHandler<DevComponents.DotNetBar.SuperTabStripSelectedTabChangedEventArgs>(this.superTabControl1_SelectedTabChanged);
             // 
             // panel2
             // 
@@ -269,7 +269,7 @@ namespace WELLARIO
             this.superTabItem1.AttachedControl = this.superTabControlPanel1;
             this.superTabItem1.Name = "superTabItem1";
             this.superTabItem1.Text = "COM Settings";
-            this.lblvis.AddTab(this.superTabItem1);
+            this.superTabControl1.AddTab(this.superTabItem1);
             // 
             // superTabControlPanel2
             // 
@@ -314,7 +314,7 @@ namespace WELLARIO
             this.superTabItem2.AttachedControl = this.superTabControlPanel2;
             this.superTabItem2.Name = "superTabItem2";
             this.superTabItem2.Text = "Read";
-            this.lblvis.AddTab(this.superTabItem2);
+            this.superTabControl1.AddTab(this.superTabItem2);
             // 
             // superTabControlPanel6
             // 
@@ -345,7 +345,7 @@ namespace WELLARIO
             this.superTabItem6.AttachedControl = this.superTabControlPanel6;
             this.superTabItem6.Name = "superTabItem6";
             this.superTabItem6.Text = "Telegram";
-            this.lblvis.AddTab(this.superTabItem6);
+            this.superTabControl1.AddTab(this.superTabItem6);
             // 
             // label7
             // 
@@ -1680,7 +1680,7 @@ namespace WELLARIO
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1000, 700);
-            this.Controls.Add(this.lblvis);
+            this.Controls.Add(this.superTabControl1);
             this.Controls.Add(this.panel2);
             this.KeyPreview = true;
             this.MinimumSize = new System.Drawing.Size(1016, 739);

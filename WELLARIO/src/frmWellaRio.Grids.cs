@@ -13,7 +13,7 @@ namespace WELLARIO
         /// state. btn6 is the one control turned off, and groupBox2 comes back only when chkMFID is
         /// checked.
         /// </summary>
-        private void EnableComponent2()
+        private void EnableComponents()
         {
             btn1.Enabled = true;
             btn3.Enabled = true;
@@ -50,7 +50,7 @@ namespace WELLARIO
             chkMFID.Enabled = true;
             if (chkMFID.Checked) groupBox2.Enabled = true;
             superTabItem1.Visible = true;
-            lblvis.Refresh();
+            superTabControl1.Refresh();
             pbX2.Visible = false;
             // Both poll flags are cleared and TimerPoll is stopped, so no further poll tick fires
             // until polling is started again.
@@ -111,7 +111,7 @@ namespace WELLARIO
         {
             Default,
             FillCell,
-            SingleCenteRed,
+            SingleCentered,
             SingleLeft,
             SingleRight,
             Tile
@@ -134,7 +134,7 @@ namespace WELLARIO
                     case DGVHeaderImageAlignments.FillCell:
                         g.DrawImage(img, _with1.X, _with1.Y, _with1.Width, _with1.Height);
                         break;
-                    case DGVHeaderImageAlignments.SingleCenteRed:
+                    case DGVHeaderImageAlignments.SingleCentered:
                         // Centring uses integer division; an image larger than the cell gives
                         // negative offsets and is drawn clipped around the centre. Example: cell
                         // 100x24, image 16x16 gives offsets 42, 4.

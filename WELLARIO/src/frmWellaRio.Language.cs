@@ -51,7 +51,7 @@ namespace WELLARIO
             // inputs and poll flags are reset only after this pause.
             await Task.Delay(2000);
             pbX2.Visible = false;
-            EnableComponent2();
+            EnableComponents();
             // Both flags are cleared together so the next poll starts from a clean state.
             // TimerPoll is switched off last, after the poll interval box is editable again.
             PollClicked = false;
@@ -580,7 +580,7 @@ namespace WELLARIO
                     MessageBox.Show("Telegram Parsed with Error and Skipped...! Check the Data..", "Data Parser", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 // Switches to the Read tab so the parsed row is visible.
-                lblvis.SelectedTab = superTabItem2;
+                superTabControl1.SelectedTab = superTabItem2;
             }
             catch (Exception ex)
             {

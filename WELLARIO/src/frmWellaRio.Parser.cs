@@ -298,7 +298,7 @@ namespace WELLARIO
         /// <summary>
         /// Any input other than the four two-bit codes returns "".
         /// </summary>
-        private string CalulateFunctionField(string BinaryValue)
+        private string CalculateFunctionField(string BinaryValue)
         {
             string extValue = "";
             if (BinaryValue == "00") //Instantaneous value.
@@ -317,7 +317,7 @@ namespace WELLARIO
         /// <summary>
         /// Returns "length/type" for the 4-bit data field code, such as "4/BCD" for 1010.
         /// </summary>
-        private string CalulateDataField(string BinaryValue)
+        private string CalculateDataField(string BinaryValue)
         {
             string extValue = "";
             if (BinaryValue == "0000")
@@ -473,8 +473,8 @@ namespace WELLARIO
             if (_bytes[_pos] == 0x2F) { _pos++; return ""; }
             if (_bytes[_pos] == 0x0F || _bytes[_pos] == 0x1F) return null;
 
-            string _type = CalulateFunctionField(_dif.Substring(2, 2));
-            string[] _dataField = CalulateDataField(_dif.Substring(4)).Split('/');
+            string _type = CalculateFunctionField(_dif.Substring(2, 2));
+            string[] _dataField = CalculateDataField(_dif.Substring(4)).Split('/');
             storageNo = _dif[1] == '1' ? 1 : 0;
             Tariff = 0;
             DeviceUnit = 0;
@@ -674,7 +674,7 @@ namespace WELLARIO
         /// </summary>
         private void StopCommands()
         {
-            EnableComponent2();
+            EnableComponents();
             pbX2.Visible = false;
             _LogText = "Port Closed.. " + Environment.NewLine;
             AppendText(txtLog, _LogText, Color.Red);
@@ -701,7 +701,7 @@ namespace WELLARIO
 
         #region MBUS Telegrams
 
-        private Byte[] SerialPrimaryAddressTelegram1(string _slavename, Int16 _2Byte)
+        private Byte[] SerialPrimaryAddressTelegram(string _slavename, Int16 _2Byte)
         {
             string serialCommand = "";
             Byte[] bytes = new Byte[255];
@@ -731,7 +731,7 @@ namespace WELLARIO
             return bytes;
         }
 
-        private Byte[] SerialSecondaryAddressTelegram1(string _slavename, string _Lgtext)
+        private Byte[] SerialSecondaryAddressTelegram(string _slavename, string _Lgtext)
         {
             string serialCommand = "";
             Byte[] bytes = new Byte[255];
@@ -751,7 +751,7 @@ namespace WELLARIO
             return bytes;
         }
 
-        private Byte[] SerialTelegram1(string _slavename)
+        private Byte[] SerialSecondaryIdTelegram(string _slavename)
         {
             string serialCommand = "";
             // The control code depends only on radioButton1: 73 when it is checked, 53 otherwise.
@@ -812,7 +812,7 @@ namespace WELLARIO
             // medium byte. _praddr and _medium must each be two hex digits.
             serialCommand = "680D0D6873" + _praddr +"510779";
             // The secondary ID is put on the wire with its lowest byte first, as in
-            // SerialTelegram1.
+            // SerialSecondaryIdTelegram.
             serialCommand += Reverse(_SecID);
             serialCommand += "FFFFFF";
             serialCommand += _medium;
@@ -872,7 +872,7 @@ namespace WELLARIO
             bytes = HexStringToByteArray(serialCommand);
             return bytes;
         }
-        private Byte[] SerialTelegram2()
+        private Byte[] SerialReadSelectedTelegram()
         {
             string serialCommand = "";
             Byte[] bytes = new Byte[255];
@@ -887,7 +887,7 @@ namespace WELLARIO
             return bytes;
         }
 
-        private Byte[] SerialSecondaryAddressTelegram1Fixed(string _slavename, string _Lgtext)
+        private Byte[] SerialSecondaryAddressTelegramFixed(string _slavename, string _Lgtext)
         {
             string serialCommand = "";
             Byte[] bytes = new Byte[255];
@@ -1047,7 +1047,7 @@ namespace WELLARIO
             // Blocks the UI thread for two seconds after closing, before the controls are
             // re-enabled.
             System.Threading.Thread.Sleep(2000);
-            EnableComponent2();
+            EnableComponents();
             this.Cursor = Cursors.Default;
         }
 
@@ -1057,18 +1057,18 @@ namespace WELLARIO
             // Both only work while searching is allowed.
             if (e.KeyCode == Keys.F2 && cmbSearch1.Enabled)
             {
-                lblvis.SelectedTab = superTabItem2;
+                superTabControl1.SelectedTab = superTabItem2;
                 cmbSearch1.SelectedIndex = 0;
                 btnSearch_Click(sender, e);
             }
             else if (e.KeyCode == Keys.F1 && cmbSearch1.Enabled)
             {
-                lblvis.SelectedTab = superTabItem2;
+                superTabControl1.SelectedTab = superTabItem2;
                 cmbSearch1.SelectedIndex = 1;
                 btnSearch_Click(sender, e);
             }
             else if (e.KeyCode == Keys.F8)
-                lblvis.SelectedTab = superTabItem6;
+                superTabControl1.SelectedTab = superTabItem6;
         }
 
         private void txtLog_TextChanged(object sender, EventArgs e)
@@ -1102,7 +1102,7 @@ namespace WELLARIO
                 if (_PortError == 0)
                 {
                        
-                    EnableComponent1();
+                    DisableComponents();
 
                     if (cmbSearch1.SelectedIndex == 1)
                     {
@@ -1115,7 +1115,7 @@ namespace WELLARIO
                         AppendText(txtLog, _LogText, Color.DarkGreen);
                         _LogText = "Primary Address Search Started.." + Environment.NewLine;
                         AppendText(txtLog, _LogText, Color.DarkGreen);
-                        SendSerialMBUSCommand();
+                        SendPrimarySearchMBUSCommand();
                     }
                     else if (cmbSearch1.SelectedIndex == 0)
                     {
@@ -1129,7 +1129,7 @@ namespace WELLARIO
                         AppendText(txtLog, _LogText, Color.DarkGreen);
                         _LogText = "Secondary ID Search Started.." + Environment.NewLine;
                         AppendText(txtLog, _LogText, Color.DarkGreen);
-                        SendSerialMBUSCommand1();
+                        SendSecondarySearchMBUSCommand();
                     }
                  
                 }
@@ -1183,7 +1183,7 @@ namespace WELLARIO
             {
                 if (!chkAppenddata.Checked)
                     LoadSlaveListGrid1();
-                EnableComponent1();
+                DisableComponents();
                 btn3.Enabled = false;
                 btn4.Enabled = false;
                 SendReadMBUSCommand();
@@ -1193,7 +1193,7 @@ namespace WELLARIO
         /// Locks every control that could send on the bus or change the slave list while a search
         /// or read runs, leaving btn6 (close port) as the only way out.
         /// </summary>
-        private void EnableComponent1()
+        private void DisableComponents()
         {
             // DataComponents
             btn1.Enabled = false;

@@ -16,7 +16,7 @@ namespace WELLARIO
         /// readout, is listed and is counted as found, all others count as failed. The connection
         /// is always closed when the scan ends, returns early or throws.
         /// </summary>
-        async Task SendCommand()
+        async Task PrimarySearchCommand()
         {
 
             try
@@ -38,7 +38,7 @@ namespace WELLARIO
                 int _TotalSlavesFound = 0;
                 int _TotalSlavesFailed = 0;
                 //For the SerialPort M-Bus
-                byte[] data = SerialPrimaryAddressTelegram1("FD", 1);
+                byte[] data = SerialPrimaryAddressTelegram("FD", 1);
                 if (radioButton1.Checked)
                 {
                     ReadPort.Write(data, 0, data.Length);
@@ -78,7 +78,7 @@ namespace WELLARIO
                     return;
                 }
 
-                data = SerialPrimaryAddressTelegram1("FF", 1);
+                data = SerialPrimaryAddressTelegram("FF", 1);
                 if (radioButton1.Checked)
                 {
                     ReadPort.Write(data, 0, data.Length);
@@ -118,7 +118,7 @@ namespace WELLARIO
                         _hh = "0" + _hh;
 
                     //For Fisrt Sequece when Received Answer is E5
-                    data = SerialPrimaryAddressTelegram1( _hh.ToUpper(), 1);
+                    data = SerialPrimaryAddressTelegram( _hh.ToUpper(), 1);
                     // On the serial path nothing is read here, so rxBuff keeps whatever value was
                     // last set elsewhere and decides the E5 test below.
                     if (radioButton1.Checked)
@@ -155,7 +155,7 @@ namespace WELLARIO
                         }
 
                         //Readout + Check Address - FIN
-                        data = SerialPrimaryAddressTelegram1( _hh.ToUpper(), 2);
+                        data = SerialPrimaryAddressTelegram( _hh.ToUpper(), 2);
                         if (radioButton1.Checked)
                         {
                             ReadPort.Write(data, 0, data.Length);

@@ -330,7 +330,7 @@ namespace WELLARIO
                 _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
                 _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
 
-                EnableComponent1();
+                DisableComponents();
                 if (radioButton1.Checked == true)
                     setSerialPort();
                 else
@@ -417,7 +417,7 @@ namespace WELLARIO
                             _LogText = "Reading Primary Address Started.. " + _prAddress + Environment.NewLine;
                             AppendText(txtLog, _LogText, Color.DarkGreen);
                         }
-                        byte[] data = _prAddress > 0 ? SerialPrimaryAddressTelegram1(_hh, 1) : SerialTelegram1(dgvSlaveList.Rows[i].Cells[3].Value.ToString());
+                        byte[] data = _prAddress > 0 ? SerialPrimaryAddressTelegram(_hh, 1) : SerialSecondaryIdTelegram(dgvSlaveList.Rows[i].Cells[3].Value.ToString());
                         if (radioButton1.Checked)
                         {
                             ReadPort.Write(data, 0, data.Length);
@@ -442,7 +442,7 @@ namespace WELLARIO
                             StopPolling();
                             if (_retvalue == 1) return;
 
-                            data = _prAddress > 0 ? SerialPrimaryAddressTelegram1(_hh, 2) : SerialTelegram2();
+                            data = _prAddress > 0 ? SerialPrimaryAddressTelegram(_hh, 2) : SerialReadSelectedTelegram();
                             if (radioButton1.Checked)
                             {
                                 ReadPort.Write(data, 0, data.Length);
@@ -567,7 +567,7 @@ namespace WELLARIO
                                     _hh = "0" + _hh;
 
                                 // 10.5.13
-                                byte[] data = SerialPrimaryAddressTelegram1(_hh.ToUpper(), 1);
+                                byte[] data = SerialPrimaryAddressTelegram(_hh.ToUpper(), 1);
                                     if (radioButton1.Checked == true)
                                     {
                                         ReadPort.Write(data, 0, data.Length);
@@ -608,7 +608,7 @@ namespace WELLARIO
                                         if (_retvalue == 1) return;
 
                                         // 10.5.14
-                                        data = SerialPrimaryAddressTelegram1(_hh.ToUpper(), 2);
+                                        data = SerialPrimaryAddressTelegram(_hh.ToUpper(), 2);
 
                                         if (radioButton1.Checked == true)
                                         {
@@ -681,7 +681,7 @@ namespace WELLARIO
 
 
                                 // 10.5.17
-                                byte[] data = SerialTelegram1(this.dgvSlaveList.Rows[_Rindex].Cells[3].Value.ToString());
+                                byte[] data = SerialSecondaryIdTelegram(this.dgvSlaveList.Rows[_Rindex].Cells[3].Value.ToString());
 
                                 if (radioButton1.Checked == true)
                                 {
@@ -711,7 +711,7 @@ namespace WELLARIO
                                     if (_retvalue == 1) return;
 
                                     // 10.5.18 Implicit 0xFFFD
-                                    data = SerialTelegram2();
+                                    data = SerialReadSelectedTelegram();
 
                                     if (radioButton1.Checked == true)
                                     {
@@ -784,7 +784,7 @@ namespace WELLARIO
                 pbX2.Visible = false;
                 StopPortEndofLoop();
                 lblSearching.Text = "Completed..";
-                EnableComponent2();
+                EnableComponents();
                 
             }
 
@@ -799,7 +799,7 @@ namespace WELLARIO
                 MessageBox.Show("No Slave's to Set!..." + System.Environment.NewLine + "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            EnableComponent1();
+            DisableComponents();
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
 
@@ -831,7 +831,7 @@ namespace WELLARIO
                 {
                     MessageBox.Show("Primary Address must be Between 0 to 250..." + System.Environment.NewLine + "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     StopPortEndofLoop();
-                    EnableComponent2();
+                    EnableComponents();
                     return;
                 }
             }

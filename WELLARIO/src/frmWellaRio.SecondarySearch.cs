@@ -12,7 +12,7 @@ namespace WELLARIO
 {
     public partial class frmWellaRio : Form
     {
-          private async Task SendCommand1()
+          private async Task SecondarySearchCommand()
         {
             try
             {
@@ -41,7 +41,7 @@ namespace WELLARIO
                 lblFound1.Text = "0";
                 // First of two preparation telegrams, built for address "FD". Each is sent and its
                 // reply logged before the digit search starts.
-                byte[] data = SerialPrimaryAddressTelegram1("FD", 1);
+                byte[] data = SerialPrimaryAddressTelegram("FD", 1);
                 // Set to 1 only when the first network reply starts with E5. It is checked after
                 // the second telegram to choose between aborting and searching.
                 byte _intii = 0;
@@ -93,7 +93,7 @@ namespace WELLARIO
                 StopPolling(); if (_retvalue == 1) return;
                 // Second preparation telegram, for address "FF". It is sent on the same stream as
                 // the first; no new connection is made.
-                data = SerialPrimaryAddressTelegram1("FF", 1);
+                data = SerialPrimaryAddressTelegram("FF", 1);
                 if (radioButton1.Checked)
                 {
                     ReadPort.Write(data, 0, data.Length);
@@ -144,7 +144,7 @@ namespace WELLARIO
                         }
                     }
                     pbX2.Visible = false;
-                    EnableComponent2();
+                    EnableComponents();
                     // Clears both polling flags and stops TimerPoll, so the timer does not fire
                     // against the connection just closed.
                     PollClicked = false;
@@ -201,7 +201,7 @@ namespace WELLARIO
                         // The whole telegram is rebuilt from strings on every probe. _FirstFrame
                         // and _ThirdFrame stay the same for the whole run, and only the digit part
                         // changes.
-                        data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                        data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                         if (radioButton1.Checked)
                         {
                             ReadPort.Write(data, 0, data.Length);
@@ -247,7 +247,7 @@ namespace WELLARIO
                             // Fixed-length request sent to the meter now selected. It asks for its
                             // data, which ParseMBUSData then decodes.
                             string _fixedFrame = "107BFD7816";
-                            data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                            data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                             lblSearching.Text = _SecondFrame;
                             if (radioButton1.Checked)
                             {
@@ -321,7 +321,7 @@ namespace WELLARIO
                                     _RevFrame = Reverse(_SecondFrame);
                                     _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
 
-                                    data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                    data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                     lblSearching.Text = _SecondFrame;
                                     if (radioButton1.Checked)
                                     {
@@ -356,7 +356,7 @@ namespace WELLARIO
                                         StopPolling(); if (_retvalue == 1) return;
 
                                         _fixedFrame = "107BFD7816";
-                                        data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                        data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                         lblSearching.Text = _SecondFrame;
                                         if (radioButton1.Checked)
                                         {
@@ -405,7 +405,7 @@ namespace WELLARIO
                                                 _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + "FFFFF").ToString();
                                                 _RevFrame = Reverse(_SecondFrame);
                                                 _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                 lblSearching.Text = _SecondFrame;
                                                 if (radioButton1.Checked)
                                                 {
@@ -443,7 +443,7 @@ namespace WELLARIO
                                                 {
                                                     StopPolling(); if (_retvalue == 1) return;
                                                     _fixedFrame = "107BFD7816";
-                                                    data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                    data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                     lblSearching.Text = _SecondFrame;
                                                     if (radioButton1.Checked)
                                                     {
@@ -491,7 +491,7 @@ namespace WELLARIO
                                                             _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + "FFFF").ToString();
                                                             _RevFrame = Reverse(_SecondFrame);
                                                             _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                            data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                            data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                             lblSearching.Text = _SecondFrame;
                                                             if (radioButton1.Checked)
                                                             {
@@ -524,7 +524,7 @@ namespace WELLARIO
                                                             {
                                                                 StopPolling(); if (_retvalue == 1) return;
                                                                 _fixedFrame = "107BFD7816";
-                                                                data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                                data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                                 lblSearching.Text = _SecondFrame;
                                                                 if (radioButton1.Checked)
                                                                 {
@@ -570,7 +570,7 @@ namespace WELLARIO
                                                                         _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + "FFF").ToString();
                                                                         _RevFrame = Reverse(_SecondFrame);
                                                                         _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                                        data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                                        data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                                         lblSearching.Text = _SecondFrame;
                                                                         if (radioButton1.Checked)
                                                                         {
@@ -604,7 +604,7 @@ namespace WELLARIO
                                                                         {
                                                                             StopPolling(); if (_retvalue == 1) return;
                                                                             _fixedFrame = "107BFD7816";
-                                                                            data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                                            data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                                             lblSearching.Text = _SecondFrame;
                                                                             if (radioButton1.Checked)
                                                                             {
@@ -649,7 +649,7 @@ namespace WELLARIO
                                                                                     _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + "FF").ToString();
                                                                                     _RevFrame = Reverse(_SecondFrame);
                                                                                     _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                                                    data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                                                    data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                                                     lblSearching.Text = _SecondFrame;
                                                                                     if (radioButton1.Checked)
                                                                                     {
@@ -680,7 +680,7 @@ namespace WELLARIO
                                                                                     {
                                                                                         StopPolling(); if (_retvalue == 1) return;
                                                                                         _fixedFrame = "107BFD7816";
-                                                                                        data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                                                        data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                                                         lblSearching.Text = _SecondFrame;
                                                                                         if (radioButton1.Checked)
                                                                                         {
@@ -726,7 +726,7 @@ namespace WELLARIO
                                                                                                 _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + "F").ToString();
                                                                                                 _RevFrame = Reverse(_SecondFrame);
                                                                                                 _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                                                                data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                                                                data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                                                                 lblSearching.Text = _SecondFrame;
                                                                                                 if (radioButton1.Checked)
                                                                                                 {
@@ -757,7 +757,7 @@ namespace WELLARIO
                                                                                                 {
                                                                                                     StopPolling(); if (_retvalue == 1) return;
                                                                                                     _fixedFrame = "107BFD7816";
-                                                                                                    data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                                                                    data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                                                                     lblSearching.Text = _SecondFrame;
                                                                                                     if (radioButton1.Checked)
                                                                                                     {
@@ -807,7 +807,7 @@ namespace WELLARIO
                                                                                                             _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + g.ToString()).ToString();
                                                                                                             _RevFrame = Reverse(_SecondFrame);
                                                                                                             _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
-                                                                                                            data = SerialSecondaryAddressTelegram1(_Concat, _SecondFrame);
+                                                                                                            data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
                                                                                                             lblSearching.Text = _SecondFrame;
                                                                                                             if (radioButton1.Checked)
                                                                                                             {
@@ -841,7 +841,7 @@ namespace WELLARIO
                                                                                                             {
                                                                                                                 StopPolling(); if (_retvalue == 1) return;
                                                                                                                 _fixedFrame = "107BFD7816";
-                                                                                                                data = SerialSecondaryAddressTelegram1Fixed(_fixedFrame, _SecondFrame);
+                                                                                                                data = SerialSecondaryAddressTelegramFixed(_fixedFrame, _SecondFrame);
                                                                                                                 lblSearching.Text = _SecondFrame;
                                                                                                                 if (radioButton1.Checked)
                                                                                                                 {

@@ -104,7 +104,7 @@ namespace WELLARIO
                                     _hh = "0" + _hh;
                                 // The secondary ID is written in two steps: the meter is first
                                 // addressed by its primary address, then sent the new ID.
-                                byte[] data = SerialPrimaryAddressTelegram1(_hh.ToUpper(), 2);
+                                byte[] data = SerialPrimaryAddressTelegram(_hh.ToUpper(), 2);
                                 if (radioButton1.Checked)
                                 {
                                     ReadPort.Write(data, 0, data.Length);
@@ -218,7 +218,7 @@ namespace WELLARIO
                                     return;
                                 // The meter is selected first. The new address is written only if
                                 // this selection returns E5.
-                                byte[] data = SerialTelegram1(dgvSlaveList.Rows[_index1].Cells[3].Value.ToString());
+                                byte[] data = SerialSecondaryIdTelegram(dgvSlaveList.Rows[_index1].Cells[3].Value.ToString());
                                 if (radioButton1.Checked)
                                 {
                                     ReadPort.Write(data, 0, data.Length);
@@ -464,7 +464,7 @@ namespace WELLARIO
             }
             // Both wait delays are read from the text boxes before any send. Non-numeric text
             // throws here, and this handler has no catch.
-            EnableComponent1();
+            DisableComponents();
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
             // The port is configured first; the command is sent only if that setup left _PortError
@@ -492,7 +492,7 @@ namespace WELLARIO
                     "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            EnableComponent1();
+            DisableComponents();
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
             if (radioButton1.Checked)
@@ -518,7 +518,7 @@ namespace WELLARIO
                     "Operation Terminated !.. ", "MBUS", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            EnableComponent1();
+            DisableComponents();
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
             if (radioButton1.Checked)
@@ -586,7 +586,7 @@ namespace WELLARIO
         {
             try
             {
-                EnableComponent1();
+                DisableComponents();
                 
                 
                 // The serial branch only waits after writing. It does not read here, so rxBuff
@@ -636,7 +636,7 @@ namespace WELLARIO
             {
                 pbX2.Visible = false;
                 StopPortEndofLoop();
-                EnableComponent2();
+                EnableComponents();
 
             }
         }

@@ -38,7 +38,7 @@ namespace WELLARIO
                 }
             }
 
-            EnableComponent1();
+            DisableComponents();
 
             // Both delays must be whole numbers of milliseconds. Text that is not numeric throws
             // here, before any port is opened.
@@ -170,7 +170,7 @@ namespace WELLARIO
                                             // Step one of the secondary ID write: the meter is
                                             // first addressed by its current primary address, and
                                             // only then is the new ID sent.
-                                            var data = SerialPrimaryAddressTelegram1(_hh.ToUpper(), 2);
+                                            var data = SerialPrimaryAddressTelegram(_hh.ToUpper(), 2);
 
                                             if (radioButton1.Checked == true)
                                             {
@@ -284,7 +284,7 @@ namespace WELLARIO
                                                 return;
 
                                             //Send +INIT at Prim , 0 , 0....at Old Sec Id...
-                                            var data = SerialTelegram1(dgvSlaveList.Rows[i].Cells[3].Value.ToString());//"68 0b 0b 68 53 fd 51 99 99 99 99 18 0a e4 b1 16"
+                                            var data = SerialSecondaryIdTelegram(dgvSlaveList.Rows[i].Cells[3].Value.ToString());//"68 0b 0b 68 53 fd 51 99 99 99 99 18 0a e4 b1 16"
 
                                             if (radioButton1.Checked == true)
                                             {
@@ -501,7 +501,7 @@ namespace WELLARIO
                 }
             }
 
-            EnableComponent1();
+            DisableComponents();
 
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
@@ -540,7 +540,7 @@ namespace WELLARIO
                 }
             }
 
-            EnableComponent1();
+            DisableComponents();
 
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
@@ -573,7 +573,7 @@ namespace WELLARIO
                 FindCheckCount();
             }
 
-            EnableComponent1();
+            DisableComponents();
 
             _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
             _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
@@ -608,7 +608,7 @@ namespace WELLARIO
 
             if (_PortError == 0)
             {
-                EnableComponent1();
+                DisableComponents();
 
                 // Unless appending is ticked, the readings grid is reloaded before the read, so only
                 // the new reading is shown. The meter list stays, as its current row is read below.
@@ -641,7 +641,7 @@ namespace WELLARIO
         {
             try
             {
-                EnableComponent1();
+                DisableComponents();
                 pbX2.Text = "Searching for Primary Address 0..";
                 // Maximum and Value are both zero, so the bar shows only its text while the search
                 // runs.
@@ -743,7 +743,7 @@ namespace WELLARIO
                 // whether the read succeeded, failed or threw.
                 pbX2.Visible = false;
                 StopPortEndofLoop();
-                EnableComponent2();
+                EnableComponents();
             }
 
         }

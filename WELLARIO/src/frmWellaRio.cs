@@ -28,14 +28,14 @@ namespace WELLARIO
         string[] strArrFieldValue;
         string[] strArrRowFieldValueOnly;
         string[] strArrFileHeader;
-        private System.Windows.Forms.CheckBox checkboxHeader2;
+        private System.Windows.Forms.CheckBox checkboxHeader1;
         #endregion
 
         #region Controls
 
         TcpClient MBUSTcpClient = new TcpClient();
 
-        private DevComponents.DotNetBar.SuperTabControl lblvis;
+        private DevComponents.DotNetBar.SuperTabControl superTabControl1;
         private DevComponents.DotNetBar.SuperTabControlPanel superTabControlPanel1;
 		private DevComponents.DotNetBar.SuperTabItem superTabItem1;
 
@@ -582,16 +582,16 @@ namespace WELLARIO
             rect.Y = 12;
             rect.X = 11;
 
-            checkboxHeader2 = new System.Windows.Forms.CheckBox();
-            checkboxHeader2.BackColor = Color.Transparent;
+            checkboxHeader1 = new System.Windows.Forms.CheckBox();
+            checkboxHeader1.BackColor = Color.Transparent;
             // The header check box is found later by this name through Controls.Find. The name
             // must stay equal to the string searched for in checkboxHeader1_CheckedChanged.
-            checkboxHeader2.Name = "checkboxHeader1";
-            checkboxHeader2.Size = new Size(18, 18);
-            checkboxHeader2.Location = rect.Location;
+            checkboxHeader1.Name = "checkboxHeader1";
+            checkboxHeader1.Size = new Size(18, 18);
+            checkboxHeader1.Location = rect.Location;
 
-            checkboxHeader2.CheckedChanged += new EventHandler(checkboxHeader1_CheckedChanged);
-            dgvSlaveList.Controls.Add(checkboxHeader2);
+            checkboxHeader1.CheckedChanged += new EventHandler(checkboxHeader1_CheckedChanged);
+            dgvSlaveList.Controls.Add(checkboxHeader1);
         }
 
         private void checkboxHeader1_CheckedChanged(object sender, EventArgs e)
