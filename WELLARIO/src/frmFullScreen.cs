@@ -72,7 +72,7 @@ namespace WELLARIO
             {
                 for (int i = 0; i <= strArrGridColumn.Length - 1; i++)
                 {
-                    dgvShowContent.Columns.Add(strArrGridColumn[i].ToString(), strArrGridColumn[i].ToString());
+                    dgvShowContent.Columns.Add(strArrGridColumn[i], strArrGridColumn[i]);
                 }
                 // This runs after the columns are added because it sets AutoSizeMode only on
                 // columns that already exist.
@@ -101,7 +101,7 @@ namespace WELLARIO
                     dgvShowContent.Rows.Clear();
                     for (int i = 0; i <= strArrGridRow.Length - 1; i++)
                     {
-                        strGridRowContent = strArrGridRow[i].ToString();
+                        strGridRowContent = strArrGridRow[i];
                         strArrGridRowContent = strGridRowContent.Split(',');
                         dgvShowContent.Rows.Add();
 
@@ -110,15 +110,15 @@ namespace WELLARIO
                         // is in the way. Each '~' segment must hold at least 9 comma fields (14
                         // for intType 2). A shorter row throws, the empty catch in the Load
                         // handler absorbs it, and rows after it are not added.
-                        dgvShowContent.Rows[i].Cells[0].Value = strArrGridRowContent[0].ToString();
-                        dgvShowContent.Rows[i].Cells[1].Value = strArrGridRowContent[1].ToString();
-                        dgvShowContent.Rows[i].Cells[2].Value = strArrGridRowContent[2].ToString();
-                        dgvShowContent.Rows[i].Cells[3].Value = strArrGridRowContent[3].ToString();
-                        dgvShowContent.Rows[i].Cells[4].Value = strArrGridRowContent[4].ToString();
-                        dgvShowContent.Rows[i].Cells[5].Value = strArrGridRowContent[5].ToString();
-                        dgvShowContent.Rows[i].Cells[6].Value = strArrGridRowContent[6].ToString();
-                        dgvShowContent.Rows[i].Cells[7].Value = strArrGridRowContent[7].ToString();
-                        dgvShowContent.Rows[i].Cells[8].Value = strArrGridRowContent[8].ToString();
+                        dgvShowContent.Rows[i].Cells[0].Value = strArrGridRowContent[0];
+                        dgvShowContent.Rows[i].Cells[1].Value = strArrGridRowContent[1];
+                        dgvShowContent.Rows[i].Cells[2].Value = strArrGridRowContent[2];
+                        dgvShowContent.Rows[i].Cells[3].Value = strArrGridRowContent[3];
+                        dgvShowContent.Rows[i].Cells[4].Value = strArrGridRowContent[4];
+                        dgvShowContent.Rows[i].Cells[5].Value = strArrGridRowContent[5];
+                        dgvShowContent.Rows[i].Cells[6].Value = strArrGridRowContent[6];
+                        dgvShowContent.Rows[i].Cells[7].Value = strArrGridRowContent[7];
+                        dgvShowContent.Rows[i].Cells[8].Value = strArrGridRowContent[8];
 
                         pbX3.Value += 1;
                         pbX3.Text = "Loading Data " + (i + 1) + " / " + strArrGridRow.Length;
@@ -129,24 +129,24 @@ namespace WELLARIO
                     dgvShowContent.Rows.Clear();
                     for (int i = 0; i <= strArrGridRow.Length - 1; i++)
                     {
-                        strGridRowContent = strArrGridRow[i].ToString();
+                        strGridRowContent = strArrGridRow[i];
                         strArrGridRowContent = strGridRowContent.Split(',');
                         dgvShowContent.Rows.Add();
 
-                        dgvShowContent.Rows[i].Cells[0].Value = strArrGridRowContent[0].ToString();
-                        dgvShowContent.Rows[i].Cells[1].Value = strArrGridRowContent[1].ToString();
-                        dgvShowContent.Rows[i].Cells[2].Value = strArrGridRowContent[2].ToString();
-                        dgvShowContent.Rows[i].Cells[3].Value = strArrGridRowContent[3].ToString();
-                        dgvShowContent.Rows[i].Cells[4].Value = strArrGridRowContent[4].ToString();
-                        dgvShowContent.Rows[i].Cells[5].Value = strArrGridRowContent[5].ToString();
-                        dgvShowContent.Rows[i].Cells[6].Value = strArrGridRowContent[6].ToString();
-                        dgvShowContent.Rows[i].Cells[7].Value = strArrGridRowContent[7].ToString();
-                        dgvShowContent.Rows[i].Cells[8].Value = strArrGridRowContent[8].ToString();
-                        dgvShowContent.Rows[i].Cells[9].Value = strArrGridRowContent[9].ToString();
-                        dgvShowContent.Rows[i].Cells[10].Value = strArrGridRowContent[10].ToString();
-                        dgvShowContent.Rows[i].Cells[11].Value = strArrGridRowContent[11].ToString();
-                        dgvShowContent.Rows[i].Cells[12].Value = strArrGridRowContent[12].ToString();
-                        dgvShowContent.Rows[i].Cells[13].Value = strArrGridRowContent[13].ToString();
+                        dgvShowContent.Rows[i].Cells[0].Value = strArrGridRowContent[0];
+                        dgvShowContent.Rows[i].Cells[1].Value = strArrGridRowContent[1];
+                        dgvShowContent.Rows[i].Cells[2].Value = strArrGridRowContent[2];
+                        dgvShowContent.Rows[i].Cells[3].Value = strArrGridRowContent[3];
+                        dgvShowContent.Rows[i].Cells[4].Value = strArrGridRowContent[4];
+                        dgvShowContent.Rows[i].Cells[5].Value = strArrGridRowContent[5];
+                        dgvShowContent.Rows[i].Cells[6].Value = strArrGridRowContent[6];
+                        dgvShowContent.Rows[i].Cells[7].Value = strArrGridRowContent[7];
+                        dgvShowContent.Rows[i].Cells[8].Value = strArrGridRowContent[8];
+                        dgvShowContent.Rows[i].Cells[9].Value = strArrGridRowContent[9];
+                        dgvShowContent.Rows[i].Cells[10].Value = strArrGridRowContent[10];
+                        dgvShowContent.Rows[i].Cells[11].Value = strArrGridRowContent[11];
+                        dgvShowContent.Rows[i].Cells[12].Value = strArrGridRowContent[12];
+                        dgvShowContent.Rows[i].Cells[13].Value = strArrGridRowContent[13];
 
                         pbX3.Value += 1;
                         pbX3.Text = "Loading Data " + (i + 1) + " / " + strArrGridRow.Length;
@@ -174,7 +174,7 @@ namespace WELLARIO
             dgvShowContent.ClearSelection();
         }
 
-        private enum DGVHeaderImageAlignments : int
+        private enum DGVHeaderImageAlignments
         {
             Default,
             /// <summary>
@@ -233,13 +233,13 @@ namespace WELLARIO
             {
                 switch (Style)
                 {
-                    case var @case when @case == DGVHeaderImageAlignments.FillCell:
+                    case DGVHeaderImageAlignments.FillCell:
                         {
                             g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                             break;
                         }
 
-                    case var case1 when case1 == DGVHeaderImageAlignments.SingleCentered:
+                    case DGVHeaderImageAlignments.SingleCentered:
                         {
                             // The image is centered in the cell. With cell X 300, width 100 and a
                             // 20 px image, x = (100 - 20) / 2 + 300 = 340.
@@ -247,13 +247,13 @@ namespace WELLARIO
                             break;
                         }
 
-                    case var case2 when case2 == DGVHeaderImageAlignments.SingleLeft:
+                    case DGVHeaderImageAlignments.SingleLeft:
                         {
                             g.DrawImage(img, e.CellBounds.X, (e.CellBounds.Height - img.Height) / 2 + e.CellBounds.Y, img.Width, img.Height);
                             break;
                         }
 
-                    case var case3 when case3 == DGVHeaderImageAlignments.SingleRight:
+                    case DGVHeaderImageAlignments.SingleRight:
                         {
                             // The image is right-aligned. With cell X 300, width 100 and a 20 px
                             // image, x = 100 - 20 + 300 = 380.
@@ -261,7 +261,7 @@ namespace WELLARIO
                             break;
                         }
 
-                    case var case4 when case4 == DGVHeaderImageAlignments.Tile:
+                    case DGVHeaderImageAlignments.Tile:
                         {
                             using (var tb = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.Tile))
                                 g.FillRectangle(tb, e.ClipBounds);
@@ -291,63 +291,63 @@ namespace WELLARIO
                 // Near. LoadSlaveListGrid sets MiddleCenter.
                 switch (dgv.ColumnHeadersDefaultCellStyle.Alignment)
                 {
-                    case var case5 when case5 == DataGridViewContentAlignment.BottomCenter:
+                    case DataGridViewContentAlignment.BottomCenter:
                         {
                             stringF.Alignment = StringAlignment.Center;
                             stringF.LineAlignment = StringAlignment.Far;
                             break;
                         }
 
-                    case var case6 when case6 == DataGridViewContentAlignment.BottomLeft:
+                    case DataGridViewContentAlignment.BottomLeft:
                         {
                             stringF.Alignment = StringAlignment.Near;
                             stringF.LineAlignment = StringAlignment.Far;
                             break;
                         }
 
-                    case var case7 when case7 == DataGridViewContentAlignment.BottomRight:
+                    case DataGridViewContentAlignment.BottomRight:
                         {
                             stringF.Alignment = StringAlignment.Far;
                             stringF.LineAlignment = StringAlignment.Far;
                             break;
                         }
 
-                    case var case8 when case8 == DataGridViewContentAlignment.MiddleCenter:
+                    case DataGridViewContentAlignment.MiddleCenter:
                         {
                             stringF.Alignment = StringAlignment.Center;
                             stringF.LineAlignment = StringAlignment.Center;
                             break;
                         }
 
-                    case var case9 when case9 == DataGridViewContentAlignment.MiddleLeft:
+                    case DataGridViewContentAlignment.MiddleLeft:
                         {
                             stringF.Alignment = StringAlignment.Near;
                             stringF.LineAlignment = StringAlignment.Center;
                             break;
                         }
 
-                    case var case10 when case10 == DataGridViewContentAlignment.MiddleRight:
+                    case DataGridViewContentAlignment.MiddleRight:
                         {
                             stringF.Alignment = StringAlignment.Far;
                             stringF.LineAlignment = StringAlignment.Center;
                             break;
                         }
 
-                    case var case11 when case11 == DataGridViewContentAlignment.TopCenter:
+                    case DataGridViewContentAlignment.TopCenter:
                         {
                             stringF.Alignment = StringAlignment.Center;
                             stringF.LineAlignment = StringAlignment.Near;
                             break;
                         }
 
-                    case var case12 when case12 == DataGridViewContentAlignment.TopLeft:
+                    case DataGridViewContentAlignment.TopLeft:
                         {
                             stringF.Alignment = StringAlignment.Near;
                             stringF.LineAlignment = StringAlignment.Near;
                             break;
                         }
 
-                    case var case13 when case13 == DataGridViewContentAlignment.TopRight:
+                    case DataGridViewContentAlignment.TopRight:
                         {
                             stringF.Alignment = StringAlignment.Far;
                             stringF.LineAlignment = StringAlignment.Near;

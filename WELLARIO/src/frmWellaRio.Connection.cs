@@ -33,20 +33,19 @@ namespace WELLARIO
         public void FindErrDescription(string errCode)
         {
             _ErrorDescription = "";
-            var strErr_Code = errCode;
-            if (strErr_Code == "38" || strErr_Code == "18" || strErr_Code == "08" || strErr_Code == "58" || strErr_Code == "7B")
+            if (errCode == "38" || errCode == "18" || errCode == "08" || errCode == "58" || errCode == "7B")
                 _ErrorDescription = "Temperature sensor short-circuited or cut off";
-            else if (strErr_Code == "50")
+            else if (errCode == "50")
                 _ErrorDescription = "Temperature outside (-19.9°C… 199.9°C) - sensor short-circuit or  breakage";
-            else if (strErr_Code == "90")
+            else if (errCode == "90")
                 _ErrorDescription = "Wrong ultrasonic signal - Air in measuring path";
-            else if (strErr_Code == "D0")
+            else if (errCode == "D0")
                 _ErrorDescription = "Ultrasonic transducer error";
-            else if (strErr_Code == "B0")
+            else if (errCode == "B0")
                 _ErrorDescription = "Temperature sensor reversed in hot and cold lines";
-            else if (strErr_Code == "70")
+            else if (errCode == "70")
                 _ErrorDescription = "No usable ultrasonicic signal received - Air in measurement line";
-            else if (strErr_Code == "10")
+            else if (errCode == "10")
                 _ErrorDescription = "No Flow";
 
         }
@@ -58,8 +57,7 @@ namespace WELLARIO
         public void FillSlaveListGrid1(string _Location, string _prAddr, string _secndryID,
                                         string _mans, string _vers, string _mediums, int _noofparamss, int _stno, int _tariff, int _module, string _val)
         {
-            int RowIndex = 0;
-            RowIndex = dgvSlaveList1.RowCount;
+            int RowIndex = dgvSlaveList1.RowCount;
             dgvSlaveList1.Rows.Add(_noofparamss);
             // Each entry is expected as "<token> <value>", and only the text after the first space
             // is shown. An entry with no space, or too few entries, throws
@@ -110,8 +108,7 @@ namespace WELLARIO
         /// </summary>
         public void FillSlaveListGrid1Error(string _prAddr, string _secndryID, string _mans)
         {
-            int RowIndex = 0;
-            RowIndex = dgvSlaveList1.RowCount;
+            int RowIndex = dgvSlaveList1.RowCount;
             dgvSlaveList1.Rows.Add(1);
             int j =  1;
             for (int i = RowIndex + 1; i <= dgvSlaveList1.RowCount; i++)
@@ -271,8 +268,8 @@ namespace WELLARIO
                     return;
                 }
                 this.Cursor = Cursors.WaitCursor;
-                ReadPort.PortName = cmbComport.Text.ToString();
-                ReadPort.BaudRate = Convert.ToInt32(cmbBaudRate.Text.ToString());
+                ReadPort.PortName = cmbComport.Text;
+                ReadPort.BaudRate = Convert.ToInt32(cmbBaudRate.Text);
                 try
                 {
                     ReadPort.Open();
@@ -285,7 +282,7 @@ namespace WELLARIO
                 {
                     lblPortStatus.Text = "Serial Port Failure...";
                     lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; " + cmbComport.Text + " ; Baud Rate : " + cmbBaudRate.Text + " ; Parity : " + cmbParity.Text + " , " + lblPortStatus.Text;
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -355,7 +352,7 @@ namespace WELLARIO
                 MBus_Reader.Properties.Settings.Default.SerialTCP = false;
 
             MBus_Reader.Properties.Settings.Default.BaudRate = Convert.ToByte(cmbBaudRate.SelectedIndex);
-            MBus_Reader.Properties.Settings.Default.Comport = cmbComport.Text.ToString();
+            MBus_Reader.Properties.Settings.Default.Comport = cmbComport.Text;
             MBus_Reader.Properties.Settings.Default.Parity = Convert.ToByte(cmbParity.SelectedIndex);
             MBus_Reader.Properties.Settings.Default.ReadTimeout = Convert.ToByte(cmbReadTimeout.SelectedIndex);
             MBus_Reader.Properties.Settings.Default.IPAddress = ipAddressInput1.Value.ToString();
@@ -476,14 +473,14 @@ namespace WELLARIO
 
         private void setSerialPort()
         {
-            ReadPort.BaudRate = Convert.ToInt32(cmbBaudRate.Text.ToString());
+            ReadPort.BaudRate = Convert.ToInt32(cmbBaudRate.Text);
 
             // Any text other than these three leaves the parity the port already had.
-            if (cmbParity.Text.ToString() == "ODD")
+            if (cmbParity.Text == "ODD")
                 ReadPort.Parity = Parity.Odd;
-            else if (cmbParity.Text.ToString() == "EVEN")
+            else if (cmbParity.Text == "EVEN")
                 ReadPort.Parity = Parity.Even;
-            else if (cmbParity.Text.ToString() == "NONE")
+            else if (cmbParity.Text == "NONE")
                 ReadPort.Parity = Parity.None;
 
 
@@ -492,13 +489,13 @@ namespace WELLARIO
             ReadPort.StopBits = StopBits.One;
             ReadPort.DataBits = 8;
             // The same combo value, in milliseconds, is used for both read and write timeouts.
-            ReadPort.ReadTimeout = Convert.ToInt32(cmbReadTimeout.Text.ToString());
-            ReadPort.WriteTimeout = Convert.ToInt32(cmbReadTimeout.Text.ToString());
+            ReadPort.ReadTimeout = Convert.ToInt32(cmbReadTimeout.Text);
+            ReadPort.WriteTimeout = Convert.ToInt32(cmbReadTimeout.Text);
             // An open port is closed first: its name cannot change while it is open, and it is
             // opened again below.
             if (ReadPort.IsOpen)
                 ReadPort.Close();
-            ReadPort.PortName = cmbComport.Text.ToString();
+            ReadPort.PortName = cmbComport.Text;
             // Code page 1252 is single-byte, so each received byte becomes exactly one char in the
             // string buffer.
             ReadPort.Encoding = System.Text.Encoding.GetEncoding(1252);
@@ -517,7 +514,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 _PortError = 1;
                 lblPortStatus.Text = "Serial Port Failure...";
                 lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; " + cmbComport.Text + " ; Baud Rate : " + cmbBaudRate.Text + " ; Parity : " + cmbParity.Text + " , " + lblPortStatus.Text;
@@ -557,7 +554,7 @@ namespace WELLARIO
                     // Waits at most 2000 ms for the connection. A refused or unreachable host
                     // makes the task fault, and Wait then throws AggregateException, which goes to
                     // the catch below rather than to this branch.
-                    if (!MBUSTcpClient.ConnectAsync(ipAddressInput1.Value.ToString(), Convert.ToInt32(txtPortNo.Text.ToString())).Wait(2000))
+                    if (!MBUSTcpClient.ConnectAsync(ipAddressInput1.Value.ToString(), Convert.ToInt32(txtPortNo.Text)).Wait(2000))
                     {
                         _PortError = 1;
                         if (_popup == 1 || _popup == 0)
@@ -593,7 +590,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show("TCP Connection Error: " + ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("TCP Connection Error: " + ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 _PortError = 1;
                 lblPortStatus.Text = "TCP Port Failure...";
                 lblPortDetails1.Text = "Protocol : " + cmbProtocol.Text + " ; TCP IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + " , " + lblPortStatus.Text;

@@ -45,7 +45,7 @@ namespace WELLARIO
                     fsn.Close();
                     // AppendAllText opens and closes the file on every call. Each line is the
                     // current time, module, procedure and message, separated by ": ".
-                    System.IO.File.AppendAllText(_Path + @"\" + fileName, Convert.ToString(Convert.ToString(Convert.ToString(DateTime.Now.ToString() + ": ") + _ModuleName + ": ") + _ProcedureName + ": ") + _string + System.Environment.NewLine);
+                    System.IO.File.AppendAllText(_Path + @"\" + fileName, DateTime.Now.ToString() + ": " + _ModuleName + ": " + _ProcedureName + ": " + _string + System.Environment.NewLine);
                 }
                 else
                 {
@@ -55,7 +55,7 @@ namespace WELLARIO
                     fsN.Close();
 
                     System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter(_Path + @"\" + fileName);
-                    objStreamWriter.Write(Convert.ToString(Convert.ToString(Convert.ToString(DateTime.Now.ToString() + ": ") + _ModuleName + ": ") + _ProcedureName + ": ") + _string + System.Environment.NewLine);
+                    objStreamWriter.Write(DateTime.Now.ToString() + ": " + _ModuleName + ": " + _ProcedureName + ": " + _string + System.Environment.NewLine);
                     objStreamWriter.Close();
                 }
             }
@@ -65,19 +65,19 @@ namespace WELLARIO
                 // the same folder. The original message text is dropped. If the folder itself
                 // could not be created, this write throws as well, and that exception is not
                 // caught here.
-                if (System.IO.File.Exists(_Path + @"\" + Convert.ToString("ErrLogger.txt")))
+                if (System.IO.File.Exists(_Path + @"\" + "ErrLogger.txt"))
                 {
-                    System.IO.FileStream fsn = new System.IO.FileStream(_Path + @"\" + Convert.ToString("ErrLogger.txt"), System.IO.FileMode.Append, System.IO.FileAccess.Write);
+                    System.IO.FileStream fsn = new System.IO.FileStream(_Path + @"\" + "ErrLogger.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write);
                     fsn.Close();
-                    System.IO.File.AppendAllText(_Path + @"\" + Convert.ToString("ErrLogger.txt"), Convert.ToString(Convert.ToString(DateTime.Now.ToString() + ": ") + _ModuleName + ": ") + _ProcedureName + ": " + exp.Message + System.Environment.NewLine);
+                    System.IO.File.AppendAllText(_Path + @"\" + "ErrLogger.txt", DateTime.Now.ToString() + ": " + _ModuleName + ": " + _ProcedureName + ": " + exp.Message + System.Environment.NewLine);
                 }
                 else
                 {
-                    System.IO.FileStream fsN = new System.IO.FileStream(_Path + @"\" + Convert.ToString("ErrLogger.txt"), System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                    System.IO.FileStream fsN = new System.IO.FileStream(_Path + @"\" + "ErrLogger.txt", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     fsN.Close();
 
-                    System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter(_Path + @"\" + Convert.ToString("ErrLogger.txt"));
-                    objStreamWriter.Write(Convert.ToString(Convert.ToString(DateTime.Now.ToString() + ": ") + _ModuleName + ": ") + _ProcedureName + ": " + exp.Message + System.Environment.NewLine);
+                    System.IO.StreamWriter objStreamWriter = new System.IO.StreamWriter(_Path + @"\" + "ErrLogger.txt");
+                    objStreamWriter.Write(DateTime.Now.ToString() + ": " + _ModuleName + ": " + _ProcedureName + ": " + exp.Message + System.Environment.NewLine);
                     objStreamWriter.Close();
                 }
             }

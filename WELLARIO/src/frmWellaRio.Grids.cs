@@ -85,7 +85,7 @@ namespace WELLARIO
                     {
                         // Convert.ToString turns a null cell value into an empty string, so empty
                         // cells never throw here and only match an empty search.
-                        if (Convert.ToString(dgvSlaveList.Rows[i].Cells[j].Value).ToUpper().Contains(txtSearch.Text.ToUpper().ToString()))
+                        if (Convert.ToString(dgvSlaveList.Rows[i].Cells[j].Value).ToUpper().Contains(txtSearch.Text.ToUpper()))
                         {
                             x = 1;
                         }
@@ -107,7 +107,7 @@ namespace WELLARIO
         {
 
         }
-        private enum DGVHeaderImageAlignments : int
+        private enum DGVHeaderImageAlignments
         {
             Default,
             FillCell,
@@ -128,23 +128,22 @@ namespace WELLARIO
                 g.FillRectangle(back, e.CellBounds);
             if (img != null)
             {
-                var _with1 = e.CellBounds;
                 switch (Style)
                 {
                     case DGVHeaderImageAlignments.FillCell:
-                        g.DrawImage(img, _with1.X, _with1.Y, _with1.Width, _with1.Height);
+                        g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                         break;
                     case DGVHeaderImageAlignments.SingleCentered:
                         // Centring uses integer division; an image larger than the cell gives
                         // negative offsets and is drawn clipped around the centre. Example: cell
                         // 100x24, image 16x16 gives offsets 42, 4.
-                        g.DrawImage(img, _with1.X + (_with1.Width - img.Width) / 2, _with1.Y + (_with1.Height - img.Height) / 2, img.Width, img.Height);
+                        g.DrawImage(img, e.CellBounds.X + (e.CellBounds.Width - img.Width) / 2, e.CellBounds.Y + (e.CellBounds.Height - img.Height) / 2, img.Width, img.Height);
                         break;
                     case DGVHeaderImageAlignments.SingleLeft:
-                        g.DrawImage(img, _with1.X, _with1.Y + (_with1.Height - img.Height) / 2, img.Width, img.Height);
+                        g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y + (e.CellBounds.Height - img.Height) / 2, img.Width, img.Height);
                         break;
                     case DGVHeaderImageAlignments.SingleRight:
-                        g.DrawImage(img, _with1.X + (_with1.Width - img.Width), _with1.Y + (_with1.Height - img.Height) / 2, img.Width, img.Height);
+                        g.DrawImage(img, e.CellBounds.X + (e.CellBounds.Width - img.Width), e.CellBounds.Y + (e.CellBounds.Height - img.Height) / 2, img.Width, img.Height);
                         break;
                     case DGVHeaderImageAlignments.Tile:
                         // The tile fill covers e.ClipBounds, not just this cell, so it may paint
@@ -153,7 +152,7 @@ namespace WELLARIO
                             g.FillRectangle(brush, e.ClipBounds);
                         break;
                     default:
-                        g.DrawImage(img, _with1.X, _with1.Y, e.CellBounds.Width, e.CellBounds.Height);
+                        g.DrawImage(img, e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
                         break;
                 }
             }
@@ -167,55 +166,53 @@ namespace WELLARIO
             }
             using (StringFormat sf = new StringFormat())
             {
-                var _with2 = sf;
                 // Maps the grid's header alignment onto StringFormat. Any alignment not listed
                 // leaves the StringFormat defaults (near, near).
                 switch (dgv.ColumnHeadersDefaultCellStyle.Alignment)
                 {
                     case DataGridViewContentAlignment.BottomCenter:
-                        _with2.Alignment = StringAlignment.Center;
-                        _with2.LineAlignment = StringAlignment.Far;
+                        sf.Alignment = StringAlignment.Center;
+                        sf.LineAlignment = StringAlignment.Far;
                         break;
                     case DataGridViewContentAlignment.BottomLeft:
-                        _with2.Alignment = StringAlignment.Near;
-                        _with2.LineAlignment = StringAlignment.Far;
+                        sf.Alignment = StringAlignment.Near;
+                        sf.LineAlignment = StringAlignment.Far;
                         break;
                     case DataGridViewContentAlignment.BottomRight:
-                        _with2.Alignment = StringAlignment.Far;
-                        _with2.LineAlignment = StringAlignment.Far;
+                        sf.Alignment = StringAlignment.Far;
+                        sf.LineAlignment = StringAlignment.Far;
                         break;
                     case DataGridViewContentAlignment.MiddleCenter:
-                        _with2.Alignment = StringAlignment.Center;
-                        _with2.LineAlignment = StringAlignment.Center;
+                        sf.Alignment = StringAlignment.Center;
+                        sf.LineAlignment = StringAlignment.Center;
                         break;
                     case DataGridViewContentAlignment.MiddleLeft:
-                        _with2.Alignment = StringAlignment.Near;
-                        _with2.LineAlignment = StringAlignment.Center;
+                        sf.Alignment = StringAlignment.Near;
+                        sf.LineAlignment = StringAlignment.Center;
                         break;
                     case DataGridViewContentAlignment.MiddleRight:
-                        _with2.Alignment = StringAlignment.Far;
-                        _with2.LineAlignment = StringAlignment.Center;
+                        sf.Alignment = StringAlignment.Far;
+                        sf.LineAlignment = StringAlignment.Center;
                         break;
                     case DataGridViewContentAlignment.TopCenter:
-                        _with2.Alignment = StringAlignment.Center;
-                        _with2.LineAlignment = StringAlignment.Near;
+                        sf.Alignment = StringAlignment.Center;
+                        sf.LineAlignment = StringAlignment.Near;
                         break;
                     case DataGridViewContentAlignment.TopLeft:
-                        _with2.Alignment = StringAlignment.Near;
-                        _with2.LineAlignment = StringAlignment.Near;
+                        sf.Alignment = StringAlignment.Near;
+                        sf.LineAlignment = StringAlignment.Near;
                         break;
                     case DataGridViewContentAlignment.TopRight:
-                        _with2.Alignment = StringAlignment.Far;
-                        _with2.LineAlignment = StringAlignment.Near;
+                        sf.Alignment = StringAlignment.Far;
+                        sf.LineAlignment = StringAlignment.Near;
                         break;
                 }
                 // No hotkey prefix, so an '&' in a header title is drawn literally rather than as
                 // an underline marker.
-                _with2.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
-                _with2.Trimming = StringTrimming.None;
-                var _with3 = dgv.ColumnHeadersDefaultCellStyle;
-                using (var text = new SolidBrush(_with3.ForeColor))
-                    g.DrawString(e.Value.ToString(), _with3.Font, text, e.CellBounds, sf);
+                sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
+                sf.Trimming = StringTrimming.None;
+                using (var text = new SolidBrush(dgv.ColumnHeadersDefaultCellStyle.ForeColor))
+                    g.DrawString(e.Value.ToString(), dgv.ColumnHeadersDefaultCellStyle.Font, text, e.CellBounds, sf);
             }
             e.Handled = true;
         }
@@ -243,16 +240,16 @@ namespace WELLARIO
         /// </summary>
         private void checkBox1_CheckedChanged(System.Object sender, EventArgs e)
         {
-            if ((checkBox1.Checked == true))
+            if (checkBox1.Checked == true)
             {
-                for (int i = 0; (i <= dgvSlaveList.RowCount - 1); i++)
+                for (int i = 0; i <= dgvSlaveList.RowCount - 1; i++)
                 {
                     dgvSlaveList.Rows[i].Cells[0].Value = true;
                 }
             }
             else
             {
-                for (int i = 0; (i <= dgvSlaveList.RowCount - 1); i++)
+                for (int i = 0; i <= dgvSlaveList.RowCount - 1; i++)
                 {
                     dgvSlaveList.Rows[i].Cells[0].Value = false;
                 }
@@ -313,7 +310,7 @@ namespace WELLARIO
                 x = 0;
                 for (int j = 0; j <= dgvSlaveList1.Columns.Count - 1; j++)
                 {
-                    if (Convert.ToString(dgvSlaveList1.Rows[i].Cells[j].Value).ToUpper().Contains(textBoxX1.Text.ToUpper().ToString()))
+                    if (Convert.ToString(dgvSlaveList1.Rows[i].Cells[j].Value).ToUpper().Contains(textBoxX1.Text.ToUpper()))
                     {
                         x = 1;
                     }

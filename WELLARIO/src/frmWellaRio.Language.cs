@@ -404,7 +404,7 @@ namespace WELLARIO
             {
                 if (_newEnter == 0) dgvSlaveList.Rows[e.RowIndex].Cells[2].Value = 0;
                 else if (_newEnter == 1) dgvSlaveList.Rows[e.RowIndex].Cells[3].Value = "00000000";
-                else MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -530,14 +530,14 @@ namespace WELLARIO
         /// </summary>
         private void txtMFID_Leave(object sender, EventArgs e)
         {
-            if (txtMFID.Text.ToString().Length == 0) txtMFID.Text = txtMFID.Text + "FFFFFFFF";
-            else if (txtMFID.Text.ToString().Length == 1) txtMFID.Text = txtMFID.Text + "FFFFFFF";
-            else if (txtMFID.Text.ToString().Length == 2) txtMFID.Text = txtMFID.Text + "FFFFFF";
-            else if (txtMFID.Text.ToString().Length == 3) txtMFID.Text = txtMFID.Text + "FFFFF";
-            else if (txtMFID.Text.ToString().Length == 4) txtMFID.Text = txtMFID.Text + "FFFF";
-            else if (txtMFID.Text.ToString().Length == 5) txtMFID.Text = txtMFID.Text + "FFF";
-            else if (txtMFID.Text.ToString().Length == 6) txtMFID.Text = txtMFID.Text + "FF";
-            else if (txtMFID.Text.ToString().Length == 7) txtMFID.Text = txtMFID.Text + "F";
+            if (txtMFID.Text.Length == 0) txtMFID.Text = txtMFID.Text + "FFFFFFFF";
+            else if (txtMFID.Text.Length == 1) txtMFID.Text = txtMFID.Text + "FFFFFFF";
+            else if (txtMFID.Text.Length == 2) txtMFID.Text = txtMFID.Text + "FFFFFF";
+            else if (txtMFID.Text.Length == 3) txtMFID.Text = txtMFID.Text + "FFFFF";
+            else if (txtMFID.Text.Length == 4) txtMFID.Text = txtMFID.Text + "FFFF";
+            else if (txtMFID.Text.Length == 5) txtMFID.Text = txtMFID.Text + "FFF";
+            else if (txtMFID.Text.Length == 6) txtMFID.Text = txtMFID.Text + "FF";
+            else if (txtMFID.Text.Length == 7) txtMFID.Text = txtMFID.Text + "F";
         }
 
         private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -572,8 +572,7 @@ namespace WELLARIO
                     return;
                 }
 
-                string Add = "";
-                FillSlaveListGrid1(Add, _priAddr, _secAddr, _man, _ver, _medium, Convert.ToInt32(_noofparam), storageNo, Tariff, DeviceUnit, tempstring);
+                FillSlaveListGrid1("", _priAddr, _secAddr, _man, _ver, _medium, Convert.ToInt32(_noofparam), storageNo, Tariff, DeviceUnit, tempstring);
                 if (!_ErrorOccured)
                     MessageBox.Show("Telegram Parsed Sucessfully...!", "Data Parser", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
@@ -584,7 +583,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -646,12 +645,12 @@ namespace WELLARIO
 
                 // Both delays are read from the boxes, whose Leave handlers keep them at or above
                 // 800 ms and 1000 ms.
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
                 // Spaces are stripped so the telegram can be typed in byte groups, e.g. "10 40"
                 // becomes "1040".
-                string _Data = txtTelegram6.Text.ToString().Replace(" ", string.Empty);
+                string _Data = txtTelegram6.Text.Replace(" ", string.Empty);
                 txtTelegram6.Focus();
 
                 if (_PortError == 0)
@@ -659,7 +658,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -687,10 +686,10 @@ namespace WELLARIO
                 else
                     setTCPPort(0, 0);
 
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
-                string _Data = txtTelegram7.Text.ToString().Replace(" ", string.Empty);
+                string _Data = txtTelegram7.Text.Replace(" ", string.Empty);
 
                 txtTelegram7.Focus();
                 if (_PortError == 0)
@@ -698,7 +697,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

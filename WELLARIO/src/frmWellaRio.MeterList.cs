@@ -12,8 +12,7 @@ namespace WELLARIO
             if (DemoVersion && radioButton2.Checked == true) { MessageBox.Show("Demo Version of TCP has No Option to Import...Process Terminated...", ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
             int n = 0;
             int _RowsBefore = dgvSlaveList.Rows.Count;
-            DialogResult response;
-            response = OFDImportCSVFile.ShowDialog();
+            DialogResult response = OFDImportCSVFile.ShowDialog();
 
             try 
             {
@@ -39,25 +38,25 @@ namespace WELLARIO
                             // The first line must be the header. A trailing comma is trimmed, so
                             // a header that ends in one is read as well. The check
                             // runs on each pass, but only the header line is tested.
-                            strArrFileHeader = strArrFieldValue[0].ToString().TrimEnd(new char[] { ',' }).Split(',');
+                            strArrFileHeader = strArrFieldValue[0].TrimEnd(new char[] { ',' }).Split(',');
 
                             // The nine header names must match exactly and in this order. The
                             // column mapping below depends on it: field 0 goes to cell 1, and so
                             // on up to field 8 in cell 9.
-                            if (strArrFileHeader[0].ToString() != "Location" || strArrFileHeader[1].ToString() != "Primary Address" || strArrFileHeader[2].ToString() != "Secondary ID"||
-                            strArrFileHeader[3].ToString() != "State / Error-Code" || strArrFileHeader[4].ToString() != "Manufacture" ||strArrFileHeader[5].ToString() != "Version" ||
-                            strArrFileHeader[6].ToString() != "Medium" || strArrFileHeader[7].ToString() != "No of Parameters" || strArrFileHeader[8].ToString() != "COM / TCP")
+                            if (strArrFileHeader[0] != "Location" || strArrFileHeader[1] != "Primary Address" || strArrFileHeader[2] != "Secondary ID"||
+                            strArrFileHeader[3] != "State / Error-Code" || strArrFileHeader[4] != "Manufacture" ||strArrFileHeader[5] != "Version" ||
+                            strArrFileHeader[6] != "Medium" || strArrFileHeader[7] != "No of Parameters" || strArrFileHeader[8] != "COM / TCP")
                             { MessageBox.Show("Choose the Correct File or Data Error...", ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error); return; }
 
                             if (intFieldRowValue != 0)
                             {
-                                strRowFieldValue = strArrFieldValue[intFieldRowValue].ToString();
+                                strRowFieldValue = strArrFieldValue[intFieldRowValue];
                                 strArrRowFieldValueOnly = strRowFieldValue.Split(',');                                    
                                     // The primary address must parse as an integer from 0 to 250.
                                     // Rows outside that range are skipped without a message in
                                     // this branch. A non-numeric value throws, and the catch below
                                     // reports it as a wrong file.
-                                    if (Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) <= 250 && Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) >= 0)
+                                    if (Convert.ToInt32(strArrRowFieldValueOnly[1]) <= 250 && Convert.ToInt32(strArrRowFieldValueOnly[1]) >= 0)
                                     {
                                         // Importing stops silently once the grid holds _NoofSlaves
                                         // rows. Later file rows are dropped and no success message
@@ -65,72 +64,65 @@ namespace WELLARIO
                                         if(dgvSlaveList.Rows.Count >= SMARTBILLAMR.GlobalData._NoofSlaves) { return; }
                                         dgvSlaveList.Rows.Add();
                                         intAppendRow = dgvSlaveList.RowCount - 1;
-                                        dgvSlaveList.Rows[intAppendRow].Cells[1].Value = strArrRowFieldValueOnly[0].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[2].Value = strArrRowFieldValueOnly[1].ToString();
+                                        dgvSlaveList.Rows[intAppendRow].Cells[1].Value = strArrRowFieldValueOnly[0];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[2].Value = strArrRowFieldValueOnly[1];
 
                                         // The secondary ID is left-padded with zeros to eight
                                         // characters. For example, "123" becomes "00000123" and an
                                         // empty field becomes "00000000". A value longer than
                                         // eight characters leaves cell 3 unset.
-                                        if (strArrRowFieldValueOnly[2].ToString().Trim() == "")
+                                        if (strArrRowFieldValueOnly[2].Trim() == "")
                                         {
                                             strSecondaryId = "00000000";
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 1)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 1)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "0000000" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "0000000" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 2)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 2)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "000000" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "000000" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 3)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 3)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "00000" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "00000" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 4)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 4)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "0000" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "0000" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 5)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 5)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "000" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "000" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 6)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 6)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "00" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "00" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 7)
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 7)
                                         {
-                                            strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                            strSecondaryId = "0" + strArrRowFieldValueOnly[2].ToString();
+                                            strSecondaryId = "0" + strArrRowFieldValueOnly[2];
                                             dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strSecondaryId;
                                         }
-                                        else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 8)
-                                            dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strArrRowFieldValueOnly[2].ToString();
+                                        else if (strArrRowFieldValueOnly[2].Trim().Length == 8)
+                                            dgvSlaveList.Rows[intAppendRow].Cells[3].Value = strArrRowFieldValueOnly[2];
                                             
                                         // Fields 3 to 8 are copied as text without checks. A row
                                         // with fewer than nine fields throws an index error, which
                                         // the catch reports as a wrong file.
-                                        dgvSlaveList.Rows[intAppendRow].Cells[4].Value = strArrRowFieldValueOnly[3].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[5].Value = strArrRowFieldValueOnly[4].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[6].Value = strArrRowFieldValueOnly[5].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[7].Value = strArrRowFieldValueOnly[6].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[8].Value = strArrRowFieldValueOnly[7].ToString();
-                                        dgvSlaveList.Rows[intAppendRow].Cells[9].Value = strArrRowFieldValueOnly[8].ToString();
+                                        dgvSlaveList.Rows[intAppendRow].Cells[4].Value = strArrRowFieldValueOnly[3];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[5].Value = strArrRowFieldValueOnly[4];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[6].Value = strArrRowFieldValueOnly[5];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[7].Value = strArrRowFieldValueOnly[6];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[8].Value = strArrRowFieldValueOnly[7];
+                                        dgvSlaveList.Rows[intAppendRow].Cells[9].Value = strArrRowFieldValueOnly[8];
                                     }                       
                             }                          
                         }
@@ -144,82 +136,75 @@ namespace WELLARIO
                         dgvSlaveList.Rows.Clear();
                         for (intFieldRowValue = 0; intFieldRowValue <= (strArrFieldValue.Length - 1); intFieldRowValue++)
                         {
-                            strArrFileHeader = strArrFieldValue[0].ToString().TrimEnd(new char[] { ',' }).Split(',');
-                            if (strArrFileHeader[0].ToString() != "Location" || strArrFileHeader[1].ToString() != "Primary Address" || strArrFileHeader[2].ToString() != "Secondary ID" ||
-                            strArrFileHeader[3].ToString() != "State / Error-Code" || strArrFileHeader[4].ToString() != "Manufacture" ||strArrFileHeader[5].ToString() != "Version" ||
-                            strArrFileHeader[6].ToString() != "Medium" || strArrFileHeader[7].ToString() != "No of Parameters" || strArrFileHeader[8].ToString() != "COM / TCP")
+                            strArrFileHeader = strArrFieldValue[0].TrimEnd(new char[] { ',' }).Split(',');
+                            if (strArrFileHeader[0] != "Location" || strArrFileHeader[1] != "Primary Address" || strArrFileHeader[2] != "Secondary ID" ||
+                            strArrFileHeader[3] != "State / Error-Code" || strArrFileHeader[4] != "Manufacture" ||strArrFileHeader[5] != "Version" ||
+                            strArrFileHeader[6] != "Medium" || strArrFileHeader[7] != "No of Parameters" || strArrFileHeader[8] != "COM / TCP")
                             { MessageBox.Show("Choose the Correct File or Data Error...", ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error); return; }
                             if (intFieldRowValue != 0)
                             {
-                                strRowFieldValue = strArrFieldValue[intFieldRowValue].ToString();
+                                strRowFieldValue = strArrFieldValue[intFieldRowValue];
                                 strArrRowFieldValueOnly = strRowFieldValue.Split(',');
                                
-                                if (Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) <= 250 && Convert.ToInt32(strArrRowFieldValueOnly[1].ToString()) >= 0)
+                                if (Convert.ToInt32(strArrRowFieldValueOnly[1]) <= 250 && Convert.ToInt32(strArrRowFieldValueOnly[1]) >= 0)
                                 {
                                     // The row about to be added is the grid's next index, also
                                     // after a skipped line.
                                     intGridRowIterator = dgvSlaveList.Rows.Count;
                                     if(dgvSlaveList.Rows.Count >= SMARTBILLAMR.GlobalData._NoofSlaves){return;}
                                     dgvSlaveList.Rows.Add();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[1].Value = strArrRowFieldValueOnly[0].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[2].Value = strArrRowFieldValueOnly[1].ToString();
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[1].Value = strArrRowFieldValueOnly[0];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[2].Value = strArrRowFieldValueOnly[1];
 
-                                    if (strArrRowFieldValueOnly[2].ToString().Trim()=="")
+                                    if (strArrRowFieldValueOnly[2].Trim()=="")
                                     {
                                         strSecondaryId = "00000000" ;
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 1)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 1)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "0000000" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "0000000" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 2)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 2)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "000000" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "000000" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 3)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 3)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "00000" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "00000" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 4)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 4)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "0000" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "0000" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 5)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 5)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "000" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "000" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 6)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 6)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "00" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "00" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 7)
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 7)
                                     {
-                                        strSecondaryId = strArrRowFieldValueOnly[2].ToString();
-                                        strSecondaryId = "0" + strArrRowFieldValueOnly[2].ToString();
+                                        strSecondaryId = "0" + strArrRowFieldValueOnly[2];
                                         dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strSecondaryId;
                                     }
-                                    else if (strArrRowFieldValueOnly[2].ToString().Trim().Length == 8)
-                                        dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strArrRowFieldValueOnly[2].ToString();
+                                    else if (strArrRowFieldValueOnly[2].Trim().Length == 8)
+                                        dgvSlaveList.Rows[intGridRowIterator].Cells[3].Value = strArrRowFieldValueOnly[2];
                                        
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[4].Value = strArrRowFieldValueOnly[3].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[5].Value = strArrRowFieldValueOnly[4].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[6].Value = strArrRowFieldValueOnly[5].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[7].Value = strArrRowFieldValueOnly[6].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[8].Value = strArrRowFieldValueOnly[7].ToString();
-                                    dgvSlaveList.Rows[intGridRowIterator].Cells[9].Value = strArrRowFieldValueOnly[8].ToString();
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[4].Value = strArrRowFieldValueOnly[3];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[5].Value = strArrRowFieldValueOnly[4];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[6].Value = strArrRowFieldValueOnly[5];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[7].Value = strArrRowFieldValueOnly[6];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[8].Value = strArrRowFieldValueOnly[7];
+                                    dgvSlaveList.Rows[intGridRowIterator].Cells[9].Value = strArrRowFieldValueOnly[8];
                                     // n counts rows added in this import. It is checked after the
                                     // add, so the 51st row is already in the grid when the demo
                                     // limit breaks the loop.
@@ -263,7 +248,7 @@ namespace WELLARIO
                     
                 }
                 else
-                    MessageBox.Show(ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);               
+                    MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);               
             }
         }
         #endregion
@@ -327,7 +312,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -431,7 +416,7 @@ namespace WELLARIO
             // The progress bar counts up to the poll interval entered in txtPollSec. A
             // non-numeric entry throws here, before the port is opened or the timer started,
             // because this method has no catch.
-            pbX3.Maximum = Convert.ToInt32 (txtPollSec.Text.ToString())   ;
+            pbX3.Maximum = Convert.ToInt32 (txtPollSec.Text)   ;
             // The selected transport decides which port is opened. Polling starts only if that
             // left _PortError at 0.
             if (radioButton1.Checked == true)
@@ -498,7 +483,7 @@ namespace WELLARIO
             {
                 // txtAppendSlaveCount gives how many rows to add. A value of 0 adds none, and
                 // non-numeric text throws.
-                for (int i = 0; i <= Convert.ToInt64 (txtAppendSlaveCount.Text.ToString()) - 1; i++)
+                for (int i = 0; i <= Convert.ToInt64 (txtAppendSlaveCount.Text) - 1; i++)
                 {
                     // _NoofSlaves caps the grid size. Adding stops with a message at the cap, and
                     // the buttons are refreshed before returning.
@@ -517,7 +502,7 @@ namespace WELLARIO
             }
             else
             {
-                for (int i = 0; i <= Convert.ToInt64(txtAppendSlaveCount.Text.ToString()) - 1; i++)
+                for (int i = 0; i <= Convert.ToInt64(txtAppendSlaveCount.Text) - 1; i++)
                 {
                     if (dgvSlaveList.Rows.Count >= SMARTBILLAMR.GlobalData._NoofSlaves)                    
                     {
@@ -533,7 +518,7 @@ namespace WELLARIO
         }        
         private void buttonItem2_Click(object sender, EventArgs e)
         {
-            for (int i = 0; i <= Convert.ToInt64(txtAppendSlaveCount.Text.ToString()) - 1; i++)
+            for (int i = 0; i <= Convert.ToInt64(txtAppendSlaveCount.Text) - 1; i++)
             {
                 if (dgvSlaveList.Rows.Count >= SMARTBILLAMR.GlobalData._NoofSlaves)
                 {
@@ -583,7 +568,7 @@ namespace WELLARIO
 
             // Cell 9 records the port or IP address selected when the row was added.
             if (radioButton1.Checked == true)
-                dgvSlaveList.Rows[index].Cells[9].Value = cmbComport.Text.ToString();
+                dgvSlaveList.Rows[index].Cells[9].Value = cmbComport.Text;
             else
                 dgvSlaveList.Rows[index].Cells[9].Value = ipAddressInput1.Value.ToString();
         }

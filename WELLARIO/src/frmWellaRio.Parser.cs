@@ -704,7 +704,6 @@ namespace WELLARIO
         private Byte[] SerialPrimaryAddressTelegram(string _slavename, Int16 _2Byte)
         {
             string serialCommand = "";
-            Byte[] bytes = new Byte[255];
 
             // Any _2Byte other than 1 or 2 leaves the control code empty, so only the address goes
             // into the frame.
@@ -725,7 +724,7 @@ namespace WELLARIO
             // received after this telegram.
             rxBuff = "";
 
-            bytes = HexStringToByteArray(serialCommand);
+            Byte[] bytes = HexStringToByteArray(serialCommand);
             _LogText = "Tx-Buffer : " + serialCommand + " [" + DateTime.Now.ToString() + "]" + Environment.NewLine;
             AppendText(txtLog, _LogText, Color.Blue);
             return bytes;
@@ -734,7 +733,6 @@ namespace WELLARIO
         private Byte[] SerialSecondaryAddressTelegram(string _slavename, string _Lgtext)
         {
             string serialCommand = "";
-            Byte[] bytes = new Byte[255];
 
             serialCommand += _slavename;
 
@@ -745,7 +743,7 @@ namespace WELLARIO
 
             rxBuff = "";
 
-            bytes = HexStringToByteArray(serialCommand);
+            Byte[] bytes = HexStringToByteArray(serialCommand);
             _LogText = "Tx-Buffer : " + _Lgtext + " [" + DateTime.Now.ToString() + "]" + Environment.NewLine;
             AppendText(txtLog, _LogText, Color.Blue);
             return bytes;
@@ -770,7 +768,7 @@ namespace WELLARIO
             if (!chkMFID.Checked)
                 serialCommand += "FFFFFFFF";
             else
-                serialCommand += txtMFID.Text.ToString();
+                serialCommand += txtMFID.Text;
 
             // The checksum starts after the 8 hex digits of the long frame header "680B0B68", so
             // it covers C, A, CI and the data. The length 0x0B = 11 bytes is C, A and CI (3) plus
@@ -789,10 +787,8 @@ namespace WELLARIO
         }
         private Byte[] WritePrAddrTelegram(string _prAddress)
         {
-            string serialCommand = "";
-
             //Write Primary Address FD 51
-            serialCommand = "6806066873FD51017A";//6806066873FD51017A010BC016
+            string serialCommand = "6806066873FD51017A";//6806066873FD51017A010BC016
             serialCommand += _prAddress;
             serialCommand += computeCheckSum(serialCommand.Substring(8));
             serialCommand += "16";
@@ -806,11 +802,9 @@ namespace WELLARIO
 
         private Byte[] WriteSecondaryIDTelegram(string _SecID, string _medium, string _praddr)
         {
-            string serialCommand = "";
-
             // The length 0D = 13 bytes: C, A, CI 51, DIF 07, VIF 79, 4 ID bytes, 3 FF bytes and 1
             // medium byte. _praddr and _medium must each be two hex digits.
-            serialCommand = "680D0D6873" + _praddr +"510779";
+            string serialCommand = "680D0D6873" + _praddr +"510779";
             // The secondary ID is put on the wire with its lowest byte first, as in
             // SerialSecondaryIdTelegram.
             serialCommand += Reverse(_SecID);
@@ -828,8 +822,7 @@ namespace WELLARIO
 
         private Byte[] WriteAppPrAddrresetTelegram(string _prAddress)
         {
-            string serialCommand = "";
-            serialCommand = "68030368";
+            string serialCommand = "68030368";
             // Each call switches between 73 and 53. These control codes differ only in the frame
             // count bit, so repeated sends alternate it. The state lives in the field, so it
             // carries over from one call to the next.
@@ -851,7 +844,6 @@ namespace WELLARIO
         private Byte[] ReadZeroPrAddrTelegram()
         {
             string serialCommand = "";
-            Byte[] bytes = new Byte[255];
             // Switches between 5B and 7B on each call in the same way. The request always goes to
             // primary address 00, and the checksum equals the control code because the address
             // adds 0.
@@ -869,35 +861,31 @@ namespace WELLARIO
             rxBuff = "";
             _LogText = "Tx-Buffer : " + serialCommand + " [" + DateTime.Now.ToString() + "]" + Environment.NewLine;
             AppendText(txtLog, _LogText, Color.Blue);
-            bytes = HexStringToByteArray(serialCommand);
+            Byte[] bytes = HexStringToByteArray(serialCommand);
             return bytes;
         }
         private Byte[] SerialReadSelectedTelegram()
         {
-            string serialCommand = "";
-            Byte[] bytes = new Byte[255];
-
             // A fixed request to address FD. The checksum 78 is 0x7B + 0xFD modulo 256.
-            serialCommand = "107BFD7816";
+            string serialCommand = "107BFD7816";
 
             rxBuff = "";
             _LogText = "Tx-Buffer : " + serialCommand + " [" + DateTime.Now.ToString() + "]" + Environment.NewLine;
             AppendText(txtLog, _LogText, Color.Blue);
-            bytes = HexStringToByteArray(serialCommand);
+            Byte[] bytes = HexStringToByteArray(serialCommand);
             return bytes;
         }
 
         private Byte[] SerialSecondaryAddressTelegramFixed(string _slavename, string _Lgtext)
         {
             string serialCommand = "";
-            Byte[] bytes = new Byte[255];
 
             // The frame is sent exactly as given: no checksum or end byte is added and nothing is
             // logged.
             serialCommand += _slavename;
 
             rxBuff = "";
-            bytes = HexStringToByteArray(serialCommand);
+            Byte[] bytes = HexStringToByteArray(serialCommand);
             return bytes;
         }
 
@@ -1087,8 +1075,8 @@ namespace WELLARIO
             {
                 // A non-numeric delay text throws here, before the port is opened, and the catch
                 // below shows it as a warning.
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
                 if (radioButton1.Checked)
                     setSerialPort();
                 else
@@ -1109,7 +1097,7 @@ namespace WELLARIO
                         tableLayoutPanel1.Visible = true;
                         tableLayoutPanel2.Visible = false;
                         if (radioButton1.Checked)
-                            _LogText = cmbComport.Text.ToString() + " is Ready to Poll." + Environment.NewLine;
+                            _LogText = cmbComport.Text + " is Ready to Poll." + Environment.NewLine;
                         else
                             _LogText = "TCP Polling Started for IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + Environment.NewLine;
                         AppendText(txtLog, _LogText, Color.DarkGreen);
@@ -1122,7 +1110,7 @@ namespace WELLARIO
                         tableLayoutPanel1.Visible = false;
                         tableLayoutPanel2.Visible = true;
                         if (radioButton1.Checked)
-                            _LogText = cmbComport.Text.ToString() + " is Ready to Poll." + Environment.NewLine;
+                            _LogText = cmbComport.Text + " is Ready to Poll." + Environment.NewLine;
                         else
                             _LogText = "TCP Polling Started for IP : " + ipAddressInput1.Value.ToString() + " ; Port No : " + txtPortNo.Text + Environment.NewLine;
                        
@@ -1136,7 +1124,7 @@ namespace WELLARIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -1167,8 +1155,8 @@ namespace WELLARIO
             }
 
             // A non-numeric delay throws here, before the port is opened or a control locked.
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
             PollCompleted = false;
             // When polling is already under way the port is left open rather than reopened.
             if (!PollClicked)

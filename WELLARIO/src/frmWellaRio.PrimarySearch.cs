@@ -211,7 +211,7 @@ namespace WELLARIO
             {
                 // A stop by the user has already given btn6 back; any other failure is shown.
                 if (btn6.Enabled)
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             finally

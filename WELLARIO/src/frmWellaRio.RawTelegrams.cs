@@ -44,22 +44,22 @@ namespace WELLARIO
 
                 // Convert.ToInt32 throws FormatException on empty or non-numeric text. The catch
                 // below reports it and nothing is sent.
-                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text);
                
                 // Spaces are stripped so grouped hex such as "68 0B 0B 68" reaches the sender as
                 // "680B0B68".
-                string RawInput = txtTelegram8.Text.ToString().Replace(" ", "");
+                string RawInput = txtTelegram8.Text.Replace(" ", "");
                 txtTelegram8.Focus();
                 // The send is skipped unless the port setup above left _PortError at 0. No message
                 // is shown here on failure.
                 if (_PortError == 0)
-                    SendRawTelegramBUS(@RawInput, 3);
+                    SendRawTelegramBUS(RawInput, 3);
             }
 
             catch (Exception ex)
             {
-                MessageBox.Show((ex.Message.ToString()), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         private void btnSend7_Click(object sender, System.EventArgs e)
@@ -84,18 +84,18 @@ namespace WELLARIO
                 else
                     setTCPPort(0, 0);
 
-                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text);
               
-                string RawInput = txtTelegram9.Text.ToString().Replace(" ", "");
+                string RawInput = txtTelegram9.Text.Replace(" ", "");
                 txtTelegram9.Focus();
                 if (_PortError == 0)
-                    SendRawTelegramBUS(@RawInput, 3);
+                    SendRawTelegramBUS(RawInput, 3);
             }
 
             catch (Exception ex)
             {
-                MessageBox.Show((ex.Message.ToString()), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -120,18 +120,18 @@ namespace WELLARIO
                 else
                     setTCPPort(0, 0);
 
-                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = System.Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = System.Convert.ToInt32(txtWaitDelay1.Text);
                
-                string RawInput = txtTelegram10.Text.ToString().Replace(" ", "");
+                string RawInput = txtTelegram10.Text.Replace(" ", "");
                 txtTelegram10.Focus();
                 if (_PortError == 0)
-                    SendRawTelegramBUS(@RawInput, 3);
+                    SendRawTelegramBUS(RawInput, 3);
             }
 
             catch (Exception ex)
             {
-                MessageBox.Show((ex.Message.ToString()), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #region Designer Generated Code

@@ -47,29 +47,29 @@ namespace WELLARIO
                                 // The header is row 0 with trailing commas removed. It needs at
                                 // least 14 columns with these exact names; fewer columns throw
                                 // IndexOutOfRange, which the catch reports as a wrong file.
-                                strArrFileHeader = strArrFieldValue[0].ToString().TrimEnd(',').Split(',');
+                                strArrFileHeader = strArrFieldValue[0].TrimEnd(',').Split(',');
 
                                 // Iteration 0 checks the header before any row is added, so a bad
                                 // header returns without touching the grid.
-                                if (strArrFileHeader[0].ToString() == "Location" &&
-                                    strArrFileHeader[1].ToString() == "Date" &&
-                                    strArrFileHeader[2].ToString() == "Time" &&
-                                    strArrFileHeader[3].ToString() == "Addr." &&
-                                    strArrFileHeader[4].ToString() == "Id.No" &&
-                                    strArrFileHeader[5].ToString() == "Man." &&
-                                    strArrFileHeader[6].ToString() == "No." &&
-                                    strArrFileHeader[7].ToString() == "Value" &&
-                                    strArrFileHeader[8].ToString() == "Unit" &&
-                                    strArrFileHeader[9].ToString() == "Description" &&
-                                    strArrFileHeader[10].ToString() == "Type" &&
-                                    strArrFileHeader[11].ToString() == "Module" &&
-                                    strArrFileHeader[12].ToString() == "St.No" &&
-                                    strArrFileHeader[13].ToString() == "Tariff")
+                                if (strArrFileHeader[0] == "Location" &&
+                                    strArrFileHeader[1] == "Date" &&
+                                    strArrFileHeader[2] == "Time" &&
+                                    strArrFileHeader[3] == "Addr." &&
+                                    strArrFileHeader[4] == "Id.No" &&
+                                    strArrFileHeader[5] == "Man." &&
+                                    strArrFileHeader[6] == "No." &&
+                                    strArrFileHeader[7] == "Value" &&
+                                    strArrFileHeader[8] == "Unit" &&
+                                    strArrFileHeader[9] == "Description" &&
+                                    strArrFileHeader[10] == "Type" &&
+                                    strArrFileHeader[11] == "Module" &&
+                                    strArrFileHeader[12] == "St.No" &&
+                                    strArrFileHeader[13] == "Tariff")
                                 {
                                     // Row 0 is the header and is never copied into the grid.
                                     if (intFieldRowValue != 0)
                                     {
-                                        strRowFieldValue = strArrFieldValue[intFieldRowValue].ToString();
+                                        strRowFieldValue = strArrFieldValue[intFieldRowValue];
 
                                         // Each data row needs at least 14 comma-separated fields.
                                         // A short row throws after Rows.Add, so the catch removes
@@ -84,20 +84,20 @@ namespace WELLARIO
                                         // RowCount - 1.
                                         intAppendRow = dgvSlaveList1.RowCount - 1;
 
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[0].Value = strArrRowFieldValueOnly[0].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[1].Value = strArrRowFieldValueOnly[1].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[2].Value = strArrRowFieldValueOnly[2].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[3].Value = strArrRowFieldValueOnly[3].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[4].Value = strArrRowFieldValueOnly[4].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[5].Value = strArrRowFieldValueOnly[5].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[6].Value = strArrRowFieldValueOnly[6].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[7].Value = strArrRowFieldValueOnly[7].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[8].Value = strArrRowFieldValueOnly[8].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[9].Value = strArrRowFieldValueOnly[9].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[10].Value = strArrRowFieldValueOnly[10].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[11].Value = strArrRowFieldValueOnly[11].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[12].Value = strArrRowFieldValueOnly[12].ToString();
-                                        dgvSlaveList1.Rows[intAppendRow].Cells[13].Value = strArrRowFieldValueOnly[13].ToString();
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[0].Value = strArrRowFieldValueOnly[0];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[1].Value = strArrRowFieldValueOnly[1];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[2].Value = strArrRowFieldValueOnly[2];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[3].Value = strArrRowFieldValueOnly[3];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[4].Value = strArrRowFieldValueOnly[4];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[5].Value = strArrRowFieldValueOnly[5];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[6].Value = strArrRowFieldValueOnly[6];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[7].Value = strArrRowFieldValueOnly[7];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[8].Value = strArrRowFieldValueOnly[8];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[9].Value = strArrRowFieldValueOnly[9];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[10].Value = strArrRowFieldValueOnly[10];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[11].Value = strArrRowFieldValueOnly[11];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[12].Value = strArrRowFieldValueOnly[12];
+                                        dgvSlaveList1.Rows[intAppendRow].Cells[13].Value = strArrRowFieldValueOnly[13];
                                  
                                 }
 
@@ -116,26 +116,26 @@ namespace WELLARIO
                             for (intFieldRowValue = 0; intFieldRowValue <= strArrFieldValue.Length - 1; intFieldRowValue++)
                             {
 
-                                strArrFileHeader = strArrFieldValue[0].ToString().TrimEnd(',').Split(',');
+                                strArrFileHeader = strArrFieldValue[0].TrimEnd(',').Split(',');
 
-                                if (strArrFileHeader[0].ToString() == "Location" &&
-                                    strArrFileHeader[1].ToString() == "Date" &&
-                                    strArrFileHeader[2].ToString() == "Time" &&
-                                    strArrFileHeader[3].ToString() == "Addr." &&
-                                    strArrFileHeader[4].ToString() == "Id.No" &&
-                                    strArrFileHeader[5].ToString() == "Man." &&
-                                    strArrFileHeader[6].ToString() == "No." &&
-                                    strArrFileHeader[7].ToString() == "Value" &&
-                                    strArrFileHeader[8].ToString() == "Unit" &&
-                                    strArrFileHeader[9].ToString() == "Description" &&
-                                    strArrFileHeader[10].ToString() == "Type" &&
-                                    strArrFileHeader[11].ToString() == "Module" &&
-                                    strArrFileHeader[12].ToString() == "St.No" &&
-                                    strArrFileHeader[13].ToString() == "Tariff")
+                                if (strArrFileHeader[0] == "Location" &&
+                                    strArrFileHeader[1] == "Date" &&
+                                    strArrFileHeader[2] == "Time" &&
+                                    strArrFileHeader[3] == "Addr." &&
+                                    strArrFileHeader[4] == "Id.No" &&
+                                    strArrFileHeader[5] == "Man." &&
+                                    strArrFileHeader[6] == "No." &&
+                                    strArrFileHeader[7] == "Value" &&
+                                    strArrFileHeader[8] == "Unit" &&
+                                    strArrFileHeader[9] == "Description" &&
+                                    strArrFileHeader[10] == "Type" &&
+                                    strArrFileHeader[11] == "Module" &&
+                                    strArrFileHeader[12] == "St.No" &&
+                                    strArrFileHeader[13] == "Tariff")
                                 {
                                 if (intFieldRowValue != 0)
                                     {
-                                        strRowFieldValue = strArrFieldValue[intFieldRowValue].ToString();
+                                        strRowFieldValue = strArrFieldValue[intFieldRowValue];
 
                                         strArrRowFieldValueOnly = strRowFieldValue.Split(',');
 
@@ -147,20 +147,20 @@ namespace WELLARIO
                                     dgvSlaveList1.Rows.Add();
 
 
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[0].Value = strArrRowFieldValueOnly[0].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[1].Value = strArrRowFieldValueOnly[1].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[2].Value = strArrRowFieldValueOnly[2].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[3].Value = strArrRowFieldValueOnly[3].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[4].Value = strArrRowFieldValueOnly[4].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[5].Value = strArrRowFieldValueOnly[5].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[6].Value = strArrRowFieldValueOnly[6].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[7].Value = strArrRowFieldValueOnly[7].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[8].Value = strArrRowFieldValueOnly[8].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[9].Value = strArrRowFieldValueOnly[9].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[10].Value = strArrRowFieldValueOnly[10].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[11].Value = strArrRowFieldValueOnly[11].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[12].Value = strArrRowFieldValueOnly[12].ToString();
-                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[13].Value = strArrRowFieldValueOnly[13].ToString();
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[0].Value = strArrRowFieldValueOnly[0];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[1].Value = strArrRowFieldValueOnly[1];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[2].Value = strArrRowFieldValueOnly[2];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[3].Value = strArrRowFieldValueOnly[3];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[4].Value = strArrRowFieldValueOnly[4];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[5].Value = strArrRowFieldValueOnly[5];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[6].Value = strArrRowFieldValueOnly[6];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[7].Value = strArrRowFieldValueOnly[7];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[8].Value = strArrRowFieldValueOnly[8];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[9].Value = strArrRowFieldValueOnly[9];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[10].Value = strArrRowFieldValueOnly[10];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[11].Value = strArrRowFieldValueOnly[11];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[12].Value = strArrRowFieldValueOnly[12];
+                                        dgvSlaveList1.Rows[intGridRowIterator].Cells[13].Value = strArrRowFieldValueOnly[13];
                                        
 
 
@@ -203,7 +203,7 @@ namespace WELLARIO
                             MessageBox.Show( "Wrong File Selected for Import" + System.Environment.NewLine + "Please do Cross Verify the File by Opening Manually...", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
-                            MessageBox.Show(ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                     }        
 
@@ -226,7 +226,7 @@ namespace WELLARIO
             }
             catch(Exception ex)
                     {
-                MessageBox.Show(ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         #endregion
@@ -327,8 +327,8 @@ namespace WELLARIO
               
                 // Delays are milliseconds read from the text boxes. Non-numeric text throws
                 // here, before the port is opened, and the catch shows the error.
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
                 DisableComponents();
                 if (radioButton1.Checked == true)
@@ -341,15 +341,13 @@ namespace WELLARIO
                 // telegram is sent.
                 if (_PortError == 0)
                 {
-                    int _iindex;
-
-                    _iindex = this.dgvSlaveList.CurrentCell.RowIndex;
+                    int _iindex = this.dgvSlaveList.CurrentCell.RowIndex;
                     SendReadSingleMBUSCommand(_iindex);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -470,7 +468,7 @@ namespace WELLARIO
                         _LogText = "No answer from address " + (_prAddress > 0 ? _prAddress : _secID) + Environment.NewLine;
                         AppendText(txtLog, _LogText, Color.Red);
                         _retry++;
-                        if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                        if (_retry == Convert.ToByte(cmbRetry.Text))
                         {
                             FillSlaveListGrid1Error(dgvSlaveList.Rows[i].Cells[2].Value.ToString(), dgvSlaveList.Rows[i].Cells[3].Value.ToString(), Convert.ToString(dgvSlaveList.Rows[i].Cells[5].Value));
                             break;
@@ -482,7 +480,7 @@ namespace WELLARIO
             {
                 // A stop by the user has already given btn6 back; any other failure is shown.
                 if (btn6.Enabled)
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -657,7 +655,7 @@ namespace WELLARIO
                                         // count has to wrap past 255 before it matches. When it
                                         // matches, an error row is written and the read ends
                                         // without the success message.
-                                        if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                        if (_retry == Convert.ToByte(cmbRetry.Text))
                                         {
                                             // The error row takes the primary address, the
                                             // secondary ID and column 5 of the selected entry.
@@ -748,7 +746,7 @@ namespace WELLARIO
 
                                     _retry = (byte)(_retry + 1);
 
-                                    if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                    if (_retry == Convert.ToByte(cmbRetry.Text))
                                     {
                                         FillSlaveListGrid1Error(this.dgvSlaveList.Rows[_Rindex].Cells[2].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[3].Value.ToString(), this.dgvSlaveList.Rows[_Rindex].Cells[5].Value.ToString());
                                         return;
@@ -775,7 +773,7 @@ namespace WELLARIO
             {
                 // A stop by the user has already given btn6 back; any other failure is shown.
                 if (btn6.Enabled)
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -800,8 +798,8 @@ namespace WELLARIO
                 return;
             }
             DisableComponents();
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
             if (radioButton1.Checked == true)
                 setSerialPort();

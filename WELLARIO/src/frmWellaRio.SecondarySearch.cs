@@ -183,7 +183,7 @@ namespace WELLARIO
                         string _FirstFrame = "680B0B6873FD52";
                         // The first digit followed by seven F wildcards. Example: i = 3 gives
                         // "3FFFFFFF", which probes every address starting with 3.
-                        string _SecondFrame = (i.ToString() + "FFFFFFF").ToString();
+                        string _SecondFrame = i.ToString() + "FFFFFFF";
                         string _ThirdFrame = "";
                         // When unchecked, the trailing part is all F wildcards, so any
                         // manufacturer matches. When checked, txtMFID's text goes into the
@@ -191,7 +191,7 @@ namespace WELLARIO
                         if (!chkMFID.Checked)
                             _ThirdFrame = "FFFFFFFF";
                         else
-                            _ThirdFrame = txtMFID.Text.ToString();
+                            _ThirdFrame = txtMFID.Text;
 
                         // The reversed digit string goes into the telegram while the unreversed
                         // _SecondFrame is passed alongside it. Both must come from the same digits
@@ -255,7 +255,7 @@ namespace WELLARIO
                                 // allows 3 sends. The combo text is parsed again on every
                                 // iteration, and a non-numeric value or one above 255 throws,
                                 // which ends the whole search through the outer catch.
-                                for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                 {
                                     ReadPort.Write(data, 0, data.Length);
                                     await Task.Delay(_WaitDelay1);
@@ -317,7 +317,7 @@ namespace WELLARIO
                                     // levels below reuse them.
                                     ReadData = new byte[255];
                                     data = new byte[255];
-                                    _SecondFrame = (i.ToString() + a.ToString() + "FFFFFF").ToString();
+                                    _SecondFrame = i.ToString() + a.ToString() + "FFFFFF";
                                     _RevFrame = Reverse(_SecondFrame);
                                     _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
 
@@ -362,7 +362,7 @@ namespace WELLARIO
                                         {
                                             // Same bounded retry as the first level: at most
                                             // cmbRetry + 1 sends of the fixed request.
-                                            for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                            for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                             {
                                                 ReadPort.Write(data, 0, data.Length);
                                                 await Task.Delay(_WaitDelay1);
@@ -402,7 +402,7 @@ namespace WELLARIO
 
                                                 // Five F wildcards remain, so one probe here still
                                                 // covers 100000 addresses.
-                                                _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + "FFFFF").ToString();
+                                                _SecondFrame = i.ToString() + a.ToString() + b.ToString() + "FFFFF";
                                                 _RevFrame = Reverse(_SecondFrame);
                                                 _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                 data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -447,7 +447,7 @@ namespace WELLARIO
                                                     lblSearching.Text = _SecondFrame;
                                                     if (radioButton1.Checked)
                                                     {
-                                                        for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                        for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                         {
                                                             ReadPort.Write(data, 0, data.Length);
                                                             await Task.Delay(_WaitDelay1);
@@ -488,7 +488,7 @@ namespace WELLARIO
                                                             // Four digits fixed and four wildcards left. The
                                                             // string always has eight characters, which keeps
                                                             // the telegram length the same at every level.
-                                                            _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + "FFFF").ToString();
+                                                            _SecondFrame = i.ToString() + a.ToString() + b.ToString() + c.ToString() + "FFFF";
                                                             _RevFrame = Reverse(_SecondFrame);
                                                             _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                             data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -528,7 +528,7 @@ namespace WELLARIO
                                                                 lblSearching.Text = _SecondFrame;
                                                                 if (radioButton1.Checked)
                                                                 {
-                                                                    for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                                    for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                                     {
                                                                         ReadPort.Write(data, 0, data.Length);
                                                                         await Task.Delay(_WaitDelay1);
@@ -567,7 +567,7 @@ namespace WELLARIO
 
                                                                         // Three wildcards remain, covering 1000 addresses
                                                                         // per probe.
-                                                                        _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + "FFF").ToString();
+                                                                        _SecondFrame = i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + "FFF";
                                                                         _RevFrame = Reverse(_SecondFrame);
                                                                         _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                                         data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -608,7 +608,7 @@ namespace WELLARIO
                                                                             lblSearching.Text = _SecondFrame;
                                                                             if (radioButton1.Checked)
                                                                             {
-                                                                                for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                                                for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                                                 {
                                                                                     ReadPort.Write(data, 0, data.Length);
                                                                                     await Task.Delay(_WaitDelay1);
@@ -646,7 +646,7 @@ namespace WELLARIO
 
                                                                                     // Two wildcards remain, so each probe covers 100
                                                                                     // addresses.
-                                                                                    _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + "FF").ToString();
+                                                                                    _SecondFrame = i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + "FF";
                                                                                     _RevFrame = Reverse(_SecondFrame);
                                                                                     _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                                                     data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -684,7 +684,7 @@ namespace WELLARIO
                                                                                         lblSearching.Text = _SecondFrame;
                                                                                         if (radioButton1.Checked)
                                                                                         {
-                                                                                            for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                                                            for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                                                             {
                                                                                                 ReadPort.Write(data, 0, data.Length);
                                                                                                 await Task.Delay(_WaitDelay1);
@@ -723,7 +723,7 @@ namespace WELLARIO
 
                                                                                                 // The last wildcard digit. One probe here covers 10
                                                                                                 // addresses.
-                                                                                                _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + "F").ToString();
+                                                                                                _SecondFrame = i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + "F";
                                                                                                 _RevFrame = Reverse(_SecondFrame);
                                                                                                 _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                                                                 data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -761,7 +761,7 @@ namespace WELLARIO
                                                                                                     lblSearching.Text = _SecondFrame;
                                                                                                     if (radioButton1.Checked)
                                                                                                     {
-                                                                                                        for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                                                                        for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                                                                         {
                                                                                                             ReadPort.Write(data, 0, data.Length);
                                                                                                             await Task.Delay(_WaitDelay1);
@@ -804,7 +804,7 @@ namespace WELLARIO
                                                                                                             // No F remains, so a positive check here identifies
                                                                                                             // a single meter, and there is no deeper level to
                                                                                                             // fall back to.
-                                                                                                            _SecondFrame = (i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + g.ToString()).ToString();
+                                                                                                            _SecondFrame = i.ToString() + a.ToString() + b.ToString() + c.ToString() + d.ToString() + e.ToString() + f.ToString() + g.ToString();
                                                                                                             _RevFrame = Reverse(_SecondFrame);
                                                                                                             _Concat = _FirstFrame + _RevFrame + _ThirdFrame;
                                                                                                             data = SerialSecondaryAddressTelegram(_Concat, _SecondFrame);
@@ -847,7 +847,7 @@ namespace WELLARIO
                                                                                                                 {
                                                                                                                     // Serial retry as before, bounded by cmbRetry + 1
                                                                                                                     // sends.
-                                                                                                                    for (int j = 0; j <= Convert.ToByte(cmbRetry.Text.ToString()); j++)
+                                                                                                                    for (int j = 0; j <= Convert.ToByte(cmbRetry.Text); j++)
                                                                                                                     {
                                                                                                                         ReadPort.Write(data, 0, data.Length);
                                                                                                                         await Task.Delay(_WaitDelay1);
@@ -942,7 +942,7 @@ namespace WELLARIO
             {
                 // A stop by the user has already given btn6 back; any other failure is shown.
                 if (btn6.Enabled)
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

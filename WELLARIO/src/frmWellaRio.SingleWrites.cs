@@ -182,7 +182,7 @@ namespace WELLARIO
                                         // Retries stop only when the count equals the value in
                                         // cmbRetry. Until then, `continue` repeats the full
                                         // sequence.
-                                        if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                        if (_retry == Convert.ToByte(cmbRetry.Text))
                                         {
                                             _E5 = false;
                                         }
@@ -282,7 +282,7 @@ namespace WELLARIO
                                         _retry += 1;
                                         // When the retry limit is reached, the loop falls through
                                         // to the final `break` and _E5 stays false.
-                                        if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                        if (_retry == Convert.ToByte(cmbRetry.Text))
                                         {
                                         }
                                         else
@@ -299,7 +299,7 @@ namespace WELLARIO
 
                                     AppendText(txtLog, _LogText, Color.Red);
                                     _retry += 1;
-                                    if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                    if (_retry == Convert.ToByte(cmbRetry.Text))
                                     {
                                     }
                                     else
@@ -374,7 +374,7 @@ namespace WELLARIO
 
                                 AppendText(txtLog, _LogText, Color.Red);
                                 _retry += 1;
-                                if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                if (_retry == Convert.ToByte(cmbRetry.Text))
                                 {
                                 }
                                 else
@@ -441,7 +441,7 @@ namespace WELLARIO
                     MessageBox.Show("App reset for ALL Pr.Addr Done.." + Environment.NewLine +
                         "If Rx: Not Recd. in monitor Log Page Contact Manufacture...!", GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -465,8 +465,8 @@ namespace WELLARIO
             // Both wait delays are read from the text boxes before any send. Non-numeric text
             // throws here, and this handler has no catch.
             DisableComponents();
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
             // The port is configured first; the command is sent only if that setup left _PortError
             // at 0.
             if (radioButton1.Checked)
@@ -493,8 +493,8 @@ namespace WELLARIO
                 return;
             }
             DisableComponents();
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
             if (radioButton1.Checked)
                 setSerialPort();
             else
@@ -519,8 +519,8 @@ namespace WELLARIO
                 return;
             }
             DisableComponents();
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
             if (radioButton1.Checked)
                 setSerialPort();
             else
@@ -557,17 +557,17 @@ namespace WELLARIO
                     setSerialPort();
                 else
                     setTCPPort(0, 0);
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
                 // Spaces are stripped so a grouped entry such as "AB CD" is sent as "ABCD".
-                string _telegram = txtTelegram1.Text.ToString().Replace(" ", string.Empty);
+                string _telegram = txtTelegram1.Text.Replace(" ", string.Empty);
                 txtTelegram1.Focus();
                 if (_PortError == 0)
                     SendRawTelegramBUS(_telegram, 1);
             }
             catch (Exception f)
             {
-                MessageBox.Show(f.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(f.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -693,16 +693,16 @@ namespace WELLARIO
                     setSerialPort();
                 else
                     setTCPPort(0, 0);
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
-                string _telegram = txtTelegram2.Text.ToString().Replace(" ", string.Empty);
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
+                string _telegram = txtTelegram2.Text.Replace(" ", string.Empty);
                 txtTelegram2.Focus();
                 if (_PortError == 0)
                     SendRawTelegramBUS(_telegram, 2);
             }
             catch (Exception f)
             {
-                MessageBox.Show(f.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(f.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -729,16 +729,16 @@ namespace WELLARIO
                     setSerialPort();
                 else
                     setTCPPort(0, 0);
-                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
-                string _telegram = txtTelegram3.Text.ToString().Replace(" ", string.Empty);
+                _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+                _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
+                string _telegram = txtTelegram3.Text.Replace(" ", string.Empty);
                 txtTelegram3.Focus();
                 if (_PortError == 0)
                     SendRawTelegramBUS(_telegram,3);
             }
             catch (Exception f)
             {
-                MessageBox.Show(f.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(f.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -42,8 +42,8 @@ namespace WELLARIO
 
             // Both delays must be whole numbers of milliseconds. Text that is not numeric throws
             // here, before any port is opened.
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
             //Set the Serial or TCP Port accordingly
             if (radioButton1.Checked == true)
@@ -253,7 +253,7 @@ namespace WELLARIO
                                                     _LogText = "No answer from address " + Convert.ToInt64(dgvSlaveList.Rows[i].Cells[3].Value.ToString()) + Environment.NewLine;
                                                     AppendText(txtLog, _LogText, Color.Red);
                                                     _retry++;
-                                                    if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                                    if (_retry == Convert.ToByte(cmbRetry.Text))
                                                         break;
 
                                                     continue;
@@ -351,7 +351,7 @@ namespace WELLARIO
                                                     _LogText = "No answer from address " + Convert.ToInt64(dgvSlaveList.Rows[i].Cells[2].Value.ToString()) + Environment.NewLine;
                                                     AppendText(txtLog, _LogText, Color.Red);
                                                     _retry++;
-                                                    if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                                    if (_retry == Convert.ToByte(cmbRetry.Text))
                                                         break;
                                                     continue;
                                                 }
@@ -361,7 +361,7 @@ namespace WELLARIO
                                                 _LogText = "No answer from address " + Convert.ToInt64(dgvSlaveList.Rows[i].Cells[2].Value.ToString()) + Environment.NewLine;
                                                 AppendText(txtLog, _LogText, Color.Red);
                                                 _retry++;
-                                                if (_retry == Convert.ToByte(cmbRetry.Text.ToString()))
+                                                if (_retry == Convert.ToByte(cmbRetry.Text))
                                                     break;
                                                 continue;
                                             }
@@ -425,7 +425,7 @@ namespace WELLARIO
                                             // retry limit is reached. On the last failure,
                                             // execution falls through to the mode 4 check rather
                                             // than breaking out.
-                                            if (_retry != Convert.ToByte(cmbRetry.Text.ToString()))
+                                            if (_retry != Convert.ToByte(cmbRetry.Text))
                                                 continue;
                                         }
                                         // Mode 4 sends one broadcast to address FF for all meters.
@@ -466,7 +466,7 @@ namespace WELLARIO
             {
                 // A stop by the user has already given btn6 back; any other failure is shown.
                 if (btn6.Enabled)
-                    MessageBox.Show(ex.Message.ToString(), GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, GlobalVariables._ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -503,8 +503,8 @@ namespace WELLARIO
 
             DisableComponents();
 
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
             //Set the Serial or TCP Port accordingly
             if (radioButton1.Checked == true)
@@ -542,8 +542,8 @@ namespace WELLARIO
 
             DisableComponents();
 
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
             //Set the Serial or TCP Port accordingly
             if (radioButton1.Checked == true)
@@ -575,8 +575,8 @@ namespace WELLARIO
 
             DisableComponents();
 
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
 
             //Set the Serial or TCP Port accordingly
             if (radioButton1.Checked == true)
@@ -596,8 +596,8 @@ namespace WELLARIO
         {
             // The delays and the current row are taken before the port is opened, so a
             // non-numeric delay or a grid with no current cell throws with nothing to undo.
-            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text.ToString());
-            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text.ToString());
+            _WaitDelay = Convert.ToInt32(txtWaitDelay.Text);
+            _WaitDelay1 = Convert.ToInt32(txtWaitDelay1.Text);
             int i = dgvSlaveList.CurrentCell.RowIndex;
 
             //Set the Serial or TCP Port accordingly
@@ -862,7 +862,7 @@ namespace WELLARIO
             }
             catch (Exception Ex)
             {
-                MessageBox.Show(Ex.Message.ToString(), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(Ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

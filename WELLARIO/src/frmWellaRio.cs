@@ -423,7 +423,7 @@ namespace WELLARIO
             if (strUserName == WindowsIdentity.GetCurrent().Name)
             {
 
-                string strAssemblyName = Assembly.GetExecutingAssembly().GetName().Name.ToString();
+                string strAssemblyName = Assembly.GetExecutingAssembly().GetName().Name;
                 strAssemblyName = strAssemblyName + "  " + Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 if (DemoVersion)
                 {
@@ -639,7 +639,7 @@ namespace WELLARIO
                 // serial option is selected, and the IP address otherwise. The text is taken from
                 // the controls as they are now.
                 if (radioButton1.Checked)
-                    dgvSlaveList.Rows[val].Cells[9].Value = cmbComport.Text.ToString();
+                    dgvSlaveList.Rows[val].Cells[9].Value = cmbComport.Text;
                 else
                     dgvSlaveList.Rows[val].Cells[9].Value = ipAddressInput1.Value.ToString();
                 // Setting the current cell to the check box column scrolls the grid to the new
