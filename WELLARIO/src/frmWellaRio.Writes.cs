@@ -74,8 +74,8 @@ namespace WELLARIO
         /// </summary>
         private async Task WriteCommand(byte _prAddrSecID1)
         {
-            // Any exception ends the whole batch without a message. The port is still released in
-            // the finally block.
+            // Any exception ends the whole batch; the catch shows it unless the user stopped the
+            // batch. The port is still released in the finally block.
             try
             {
                 byte _retry = 0;
